@@ -1,0 +1,49 @@
+using System;
+using System.Drawing;
+using Android.App;
+using Android.Util;
+
+namespace RenteTo
+{
+    /// <summary>
+    /// Turns the design's units into pixels. The design is a 320 by 480 screen, turned with the
+    /// device: ValueOf scales by the shorter side, ValueOfWidth and ValueOfHeight along one axis.
+    /// </summary>
+    public static class SizeHelper
+    {
+        static DisplayMetrics Metrics => Application.Context.Resources.DisplayMetrics;
+
+        static bool Landscape => ScreenWidth > ScreenHeight;
+
+        public static int ScreenWidth => Metrics.WidthPixels;
+
+        public static int ScreenHeight => Metrics.HeightPixels;
+
+        public static Size AvailableScreenSize => new Size(ScreenWidth, ScreenHeight);
+
+        /// <summary>Pixels per design unit.</summary>
+        public static float AverageUnit => Math.Min(ScreenWidth, ScreenHeight) / 320f;
+
+        public static int ValueOf(int value) => (int)Math.Round(value * AverageUnit);
+
+        public static float ValueOf(float value) => value * AverageUnit;
+
+        public static int ValueOfWidth(int value) => (int)Math.Round(value * ScreenWidth / (Landscape ? 480f : 320f));
+
+        public static int ValueOfHeight(int value) => (int)Math.Round(value * ScreenHeight / (Landscape ? 320f : 480f));
+
+        public static int AdHeight => ValueOf(50);
+
+        public static int BigButtonSize => ValueOf(44);
+
+        public static int TitleHeight => ValueOf(44);
+
+        public static int SettingsListItemHeight => ValueOf(60);
+
+        public static int PuzzleListIconMargin => ValueOf(5);
+
+        public static int RulesImageCellSize => ValueOf(200);
+
+        public static bool IsTablet => Math.Min(ScreenWidth, ScreenHeight) / Metrics.Density >= 600;
+    }
+}
