@@ -21,7 +21,7 @@ namespace RenteTo
             set
             {
                 frame = value;
-                LayoutParameters = CustomTextView.FrameLayoutParams(value);
+                LayoutParameters = SizeHelper.FrameLayoutParams(value);
             }
         }
 

@@ -104,7 +104,7 @@ namespace RenteTo
             set
             {
                 frame = value;
-                LayoutParameters = CustomTextView.FrameLayoutParams(value);
+                LayoutParameters = SizeHelper.FrameLayoutParams(value);
             }
         }
     }
@@ -124,7 +124,7 @@ namespace RenteTo
             set
             {
                 frame = value;
-                LayoutParameters = CustomTextView.FrameLayoutParams(value);
+                LayoutParameters = SizeHelper.FrameLayoutParams(value);
             }
         }
     }

@@ -39,18 +39,8 @@ namespace RenteTo
             set
             {
                 frame = value;
-                LayoutParameters = FrameLayoutParams(value);
+                LayoutParameters = SizeHelper.FrameLayoutParams(value);
             }
-        }
-
-        /// <summary>Layout parameters that put a view at a frame inside a RelativeLayout.</summary>
-        public static RelativeLayout.LayoutParams FrameLayoutParams(RectangleF value)
-        {
-            Rectangle frame = Rectangle.Round(value);
-            var layoutParams = new RelativeLayout.LayoutParams(frame.Width, frame.Height);
-            layoutParams.LeftMargin = frame.Left;
-            layoutParams.TopMargin = frame.Top;
-            return layoutParams;
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using Android.App;
 using Android.Util;
+using Android.Widget;
 
 namespace RenteTo
 {
@@ -43,6 +44,19 @@ namespace RenteTo
         public static int PuzzleListIconMargin => ValueOf(5);
 
         public static int RulesImageCellSize => ValueOf(200);
+
+        /// <summary>
+        /// Layout parameters that put a view at a frame inside a RelativeLayout, as on iOS: the
+        /// frame's size becomes the view's size and its top left corner the view's margins.
+        /// </summary>
+        public static RelativeLayout.LayoutParams FrameLayoutParams(RectangleF value)
+        {
+            Rectangle frame = Rectangle.Round(value);
+            var layoutParams = new RelativeLayout.LayoutParams(frame.Width, frame.Height);
+            layoutParams.LeftMargin = frame.Left;
+            layoutParams.TopMargin = frame.Top;
+            return layoutParams;
+        }
 
         public static bool IsTablet => Math.Min(ScreenWidth, ScreenHeight) / Metrics.Density >= 600;
     }

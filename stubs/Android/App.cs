@@ -69,6 +69,10 @@ namespace Android.App
         {
         }
 
+        protected virtual void OnPostCreate(Bundle savedInstanceState)
+        {
+        }
+
         protected virtual void OnResume()
         {
         }
@@ -105,6 +109,7 @@ namespace Android.App
 
         internal void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
         internal void PerformStart() => OnStart();
+        internal void PerformPostCreate() => OnPostCreate(null);
         internal void PerformResume() => OnResume();
         internal void PerformPause() => OnPause();
         internal void PerformStop() => OnStop();

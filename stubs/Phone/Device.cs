@@ -121,6 +121,7 @@ namespace Phone
             stack.Add(activity);
             activity.PerformCreate(null);
             activity.PerformStart();
+            activity.PerformPostCreate();
             activity.PerformResume();
             previous?.PerformStop();
         }
