@@ -222,6 +222,28 @@ namespace Android.Widget
         protected AdapterView(Context context) : base(context)
         {
         }
+
+        public class ItemClickEventArgs : EventArgs
+        {
+            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            {
+                Parent = parent;
+                View = view;
+                Position = position;
+                Id = id;
+            }
+
+            public AdapterView Parent { get; }
+            public View View { get; }
+            public int Position { get; }
+            public long Id { get; }
+        }
+
+        /// <summary>A tap on a row that none of the row's own views took.</summary>
+        public event EventHandler<ItemClickEventArgs> ItemClick;
+
+        internal void PerformItemClick(View view, int position, long id) =>
+            ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
     }
 
     public abstract class AbsListView : AdapterView
@@ -288,6 +310,36 @@ namespace Android.Widget
                     old.RemoveView(row);
                 AddView(row);
             }
+        }
+
+        int pressedRow = -1;
+
+        int RowAt(float y) => children.FindIndex(row => y >= row.Top && y < row.Bottom);
+
+        /// <summary>
+        /// The list takes every touch its rows leave: a finger that goes down and comes up on the
+        /// same row clicks that item.
+        /// </summary>
+        public override bool OnTouchEvent(MotionEvent e)
+        {
+            if (!Enabled)
+                return Clickable || LongClickable;
+            switch (e.ActionMasked)
+            {
+                case MotionEventActions.Down:
+                    pressedRow = RowAt(e.GetY());
+                    break;
+                case MotionEventActions.Up:
+                    int row = RowAt(e.GetY());
+                    if (row >= 0 && row == pressedRow)
+                        PerformItemClick(children[row], row, adapter.GetItemId(row));
+                    pressedRow = -1;
+                    break;
+                case MotionEventActions.Cancel:
+                    pressedRow = -1;
+                    break;
+            }
+            return true;
         }
 
         internal override int NaturalHeight() => children.Sum(c => RowHeight(c)) + DividerHeight * Math.Max(0, children.Count - 1);
