@@ -13,7 +13,7 @@ namespace RenteTo
     [Application]
     public class AppDelegate : Application
     {
-        const string SettingsName = "MainSettings";
+        internal const string SettingsName = "MainSettings";
 
         public AppDelegate()
         {

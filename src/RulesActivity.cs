@@ -9,10 +9,66 @@ using Android.Views.Animations;
 using Android.Webkit;
 using Android.Widget;
 using Grantland.Widget;
+using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 
 namespace RenteTo
 {
+    /// <summary>
+    /// Shows one rules file under a title bar, a list cell a line (see RulesListAdapter). The
+    /// Intent extra RulesFile names the asset, e.g. "Rules/Hitori.txt"; a tap on a link row opens
+    /// the rules page it links to.
+    /// </summary>
+    [Activity(Label = "Rules", ScreenOrientation = Android.Content.PM.ScreenOrientation.SensorPortrait)]
+    class RulesActivity : Activity
+    {
+        public const string RulesFileExtra = "RulesFile";
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            string rulesFile = Intent.Extras.GetString(RulesFileExtra);
+            var lines = new List<string>();
+            using (var reader = new StreamReader(Assets.Open(rulesFile)))
+            {
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                    lines.Add(line);
+            }
+
+            var layout = new LinearLayout(this);
+            layout.Orientation = Orientation.Vertical;
+            layout.SetBackgroundColor(AppDelegate.BackgroundBrush);
+
+            // "Rules/Hedgehog/Hedgehog_City.txt" is titled "Hedgehog City".
+            layout.AddView(new TitleBar(this, System.IO.Path.GetFileNameWithoutExtension(rulesFile).Replace('_', ' ')));
+
+            var listView = new ListView(this);
+            listView.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, 0, 1);
+            listView.Adapter = new RulesListAdapter(this, lines.ToArray());
+            listView.ItemClick += ListView_ItemClick;
+            layout.AddView(listView);
+
+            SetContentView(layout);
+        }
+
+        /// <summary>
+        /// A "Rules/X:Title" row links to "Rules/X"; a "Link:X:Text" or "ParksSeasons:X:Text" row,
+        /// which the adapter gives one type, links to the page X under Rules. Either opens that
+        /// path with ".txt" added, e.g. "Rules/Hedgehog" and "Link:Hedgehog:…" both open
+        /// "Rules/Hedgehog.txt".
+        /// </summary>
+        void ListView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        {
+            string link = (e.View as RulesPageTextCellWithLink)?.Link;
+            if (link == null)
+                return;
+            NavigationHelpers.OpenRulesFile(this, (link.StartsWith("Rules/") ? link : "Rules/" + link) + ".txt");
+        }
+    }
+
     internal class RulesPageImageCell : CustomRelativeLayout
     {
         CustomImageView iv;
