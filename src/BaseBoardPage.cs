@@ -140,8 +140,11 @@ namespace RenteTo
             AddButton(buttons, "Restart", Restart);
             AddButton(buttons, "Check", () =>
             {
+                // A correction may finish the board.
                 if (CheckSolution(true))
                     PuzzleSolved();
+                else
+                    CheckWinning();
             });
             AddButton(buttons, "Rules", ShowRules);
 
@@ -212,9 +215,7 @@ namespace RenteTo
         {
         }
 
-        protected virtual void ShowRules()
-        {
-        }
+        protected virtual void ShowRules() => NavigationHelpers.OpenRulesPage(this, gameType, null, null);
 
         // Moves.
 

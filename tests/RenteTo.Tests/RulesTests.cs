@@ -28,26 +28,25 @@ namespace RenteTo.Tests
         static string FirstRowText(Phone.Device phone) => ((TextView)Rows(phone)[0].FindViewWithTag("TV")).Text;
 
         [Fact]
-        public void IntroShowsEachLineAsItsCellAndItsLinkOpensTheLinkedRules()
+        public void RulesButtonShowsEachLineOfTheGamesRulesAsItsCellAndALinkOpensTheLinkedRules()
         {
-            var phone = TestPhone.New();
-            phone.Start("MorePuzzlesPage");
-            NavigationHelpers.GoToRulesIntro(phone.Top);
-            phone.Settle();
+            var phone = TestPhone.OpenGame("Hitori");
+            phone.TapButton("Rules");
 
-            var lines = File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Assets/Rules/Intro.txt"));
+            var lines = File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Assets/Rules/Hitori.txt"));
             var rows = Rows(phone);
-            Assert.Equal("STI-SBBB-SBBBB-TLL", string.Concat(rows.Select(r => Kinds[r.GetType().Name])));
+            Assert.Equal("STI-SBBBT-SBBL", string.Concat(rows.Select(r => Kinds[r.GetType().Name])));
             for (int i = 0; i < rows.Count; i++)
                 if (rows[i].FindViewWithTag("TV") is TextView tv && lines[i] != "")
                     Assert.Contains(tv.Text, lines[i]);
 
-            phone.Tap(rows[16]);
-            Assert.Equal("••Goal", FirstRowText(phone));
-            Assert.Contains(phone.Views().OfType<TextView>(), t => t.Text == "Hedgehog");
+            phone.Tap(rows[13]);
+            Assert.Equal("••Welcome", FirstRowText(phone));
 
             phone.Back();
-            Assert.Equal("••Welcome", FirstRowText(phone));
+            Assert.Equal("••Goal", FirstRowText(phone));
+            phone.Back();
+            Assert.Equal("HitoriBoardPage", phone.Top.GetType().Name);
         }
 
         [Fact]
