@@ -18,6 +18,19 @@ namespace RenteTo
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
             { GameType.Hitori, typeof(HitoriBoardPage) },
+            { GameType.ProofOfQuilt, typeof(ProofOfQuiltBoardPage) },
+            { GameType.RippleEffect, typeof(RippleEffectBoardPage) },
+            { GameType.RobotCrosswords, typeof(RobotCrosswordsBoardPage) },
+            { GameType.RobotFences, typeof(RobotFencesBoardPage) },
+            { GameType.Sentinels, typeof(SentinelsBoardPage) },
+            { GameType.ShopAndGas, typeof(ShopAndGasBoardPage) },
+            { GameType.Skydoku, typeof(SkydokuBoardPage) },
+            { GameType.Skyscrapers, typeof(SkyscrapersBoardPage) },
+            { GameType.SlantedMaze, typeof(SlantedMazeBoardPage) },
+            { GameType.Snail, typeof(SnailBoardPage) },
+            { GameType.Snake, typeof(SnakeBoardPage) },
+            { GameType.Square100, typeof(Square100BoardPage) },
+            { GameType.Sumscrapers, typeof(SumscrapersBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
         };
 

@@ -24,6 +24,13 @@ namespace RenteTo
 
         public static bool IsCharDigitOrHex(char c, char upperLimit) => ParseCharEsa(c, upperLimit) >= 0;
 
+        /// <summary>A point written "x,y" (column, row), as puzzle records give cells.</summary>
+        public static System.Drawing.Point ParsePoint(string text)
+        {
+            string[] parts = text.Split(',');
+            return new System.Drawing.Point(int.Parse(parts[0]), int.Parse(parts[1]));
+        }
+
         public static void ShowAlert(Context context, string message, ToastLength length) =>
             Toast.MakeText(context, message, length).Show();
 

@@ -84,16 +84,16 @@ namespace RenteTo
 				boardTile.AddPossibleContent(
 					BoardTileContentType.TextFixed,
 					missingIsland.ToString(),
-					contentBrush: ContentBrush.Subtle,
-					fillShape: FillShape.Square);
+					brush: ContentBrush.Subtle,
+					shape: FillShape.Square);
 			}
 			else
 			{
 				boardTile.AddPossibleContent(
 					BoardTileContentType.TextFixed,
 					"",
-					contentBrush: ContentBrush.Subtle,
-					fillShape: FillShape.Square);
+					brush: ContentBrush.Subtle,
+					shape: FillShape.Square);
 			}
 
 			// Each content list here has a single entry, so one cycle shows it.
@@ -113,7 +113,7 @@ namespace RenteTo
 			{
 				boardTile.AddPossibleContent(
 					BoardTileContentType.FullSure,
-					fillShape: FillShape.Square
+					shape: FillShape.Square
 				);
 
 				boardTile.CycleContent();
@@ -138,7 +138,7 @@ namespace RenteTo
 						boardTile.AddPossibleContent(BoardTileContentType.EmptySure);
 					}
 
-					boardTile.AddPossibleContent(BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+					boardTile.AddPossibleContent(BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 					boardTile.Tapped += tile_Tapped;
 					boardTile.Held += tile_Held;
@@ -147,8 +147,8 @@ namespace RenteTo
 				{
 					boardTile.AddPossibleContent(
 						BoardTileContentType.FullSure,
-						fillShape: FillShape.Square,
-						contentBrush: ContentBrush.Subtle);
+						shape: FillShape.Square,
+						brush: ContentBrush.Subtle);
 
 					boardTile.CycleContent();
 				}

@@ -101,8 +101,8 @@ namespace RenteTo
 			boardTile.AddPossibleContent(
 				BoardTileContentType.TextFixed,
 				outerBoardFixedValue,
-				contentBrush: ContentBrush.Subtle,
-				fillShape: FillShape.Square);
+				brush: ContentBrush.Subtle,
+				shape: FillShape.Square);
 
 			boardTile.CycleContent();
 			boardTile.SetBorder(TileBorders.NoTileBorders);
@@ -126,10 +126,10 @@ namespace RenteTo
 					boardTile.AddPossibleContent(
 						BoardTileContentType.TextFixed,
 						(i + 1).ToString(),
-						fillShape: FillShape.Square);
+						shape: FillShape.Square);
 				}
 
-				boardTile.AddPossibleContent(BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+				boardTile.AddPossibleContent(BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 				boardTile.Tapped += tile_Tapped;
 				boardTile.Held += tile_Held;
@@ -139,7 +139,7 @@ namespace RenteTo
 				boardTile.AddPossibleContent(
 					BoardTileContentType.TextFixed,
 					innerBoardSetup[tileIndex],
-					contentBrush: ContentBrush.Subtle);
+					brush: ContentBrush.Subtle);
 
 				boardTile.CycleContent();
 			}
