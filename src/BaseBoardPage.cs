@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using Android.App;
 using Android.OS;
 using Android.Runtime;
@@ -24,6 +25,7 @@ namespace RenteTo
         readonly GameType gameType;
         readonly string noteChars;
         LinearLayout infoPanel;
+        BoardTile notedTile;
         bool loaded;
         bool solved;
 
@@ -40,6 +42,7 @@ namespace RenteTo
         protected CustomTextView TopLabel;
         protected RelativeLayout AdViewContainer;
         protected NoteInputPanel noteInputPanel;
+        protected QuickInputPanel quickInputPanel;
         protected bool hasQuickInputPanel = true;
         protected bool bottomPanelInitialized;
         protected bool TestQuickInputPanel;
@@ -87,7 +90,6 @@ namespace RenteTo
                 SelectedLevel = extras.GetInt(SelectedLevelExtra);
                 TestQuickInputPanel = extras.GetInt(TestQuickInputExtra) == 1;
             }
-            noteInputPanel = new NoteInputPanel(noteChars);
             BuildPage();
         }
 
@@ -148,6 +150,12 @@ namespace RenteTo
             });
             AddButton(buttons, "Rules", ShowRules);
 
+            noteInputPanel = new NoteInputPanel(this, noteChars);
+            noteInputPanel.LayoutParameters = SizeHelper.FrameLayoutParams(buttonsFrame);
+            noteInputPanel.NoteCharTapped += (sender, c) => puzzleStatus.Add(notedTile.ToggleNoteChar(c));
+            noteInputPanel.Closed += (sender, e) => ShowHideTileInputControl(false);
+            layout.AddView(noteInputPanel);
+
             AdViewContainer = new RelativeLayout(this);
             AdViewContainer.LayoutParameters = SizeHelper.FrameLayoutParams(new Rectangle(0, bottom, width, SizeHelper.AdHeight));
             layout.AddView(AdViewContainer);
@@ -178,11 +186,40 @@ namespace RenteTo
             SetupBoard();
             // What the setup itself recorded is the starting board, not a move.
             puzzleStatus.Clear();
+            RestoreProgress();
             foreach (var tile in tiles)
                 tile.FadeIn();
             loaded = true;
             solved = CheckSolution(false);
             OnPuzzleLoadCompleted();
+            if (hasQuickInputPanel && !bottomPanelInitialized && (AppDelegate.RemoveAdsPurchased || TestQuickInputPanel))
+                CreateQuickInputPanel();
+        }
+
+        /// <summary>Replays the moves saved when the page was last left; a move that can't be replayed is counted in errorsInRestore.</summary>
+        void RestoreProgress()
+        {
+            var (moves, undoCount) = SavedProgress.Load(this, gamePuzzle);
+            foreach (var move in moves)
+            {
+                try
+                {
+                    RestoreBoardTileStatusFromHistory(move);
+                    puzzleStatus.Add(move);
+                }
+                catch (Exception)
+                {
+                    errorsInRestore += 1;
+                }
+            }
+            puzzleStatus.UndoCount = undoCount;
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+            if (loaded)
+                SavedProgress.Save(this, gamePuzzle, puzzleStatus);
         }
 
         // The page's part.
@@ -207,12 +244,26 @@ namespace RenteTo
 
         protected virtual void RestoreBoardTileStatusFromHistory(TileStatus status) => tiles[status.TileIndex].RestoreStatus(status);
 
+        /// <summary>Shows the note panel for the tile being noted, or hides it.</summary>
         protected virtual void ShowHideTileInputControl(bool show)
         {
+            noteInputPanel.Visibility = show ? ViewStates.Visible : ViewStates.Gone;
+            if (!show)
+            {
+                notedTile?.HighlightBorder(false, null, 0, 1f);
+                notedTile = null;
+            }
         }
 
+        /// <summary>One quick input for each value of the tile with the most values, notes aside.</summary>
         protected virtual void CreateQuickInputPanel()
         {
+            bottomPanelInitialized = true;
+            quickInputPanel = new QuickInputPanel(this, AdViewContainer);
+            var richest = tiles.OrderByDescending(t => t.PossibleContentItems.Length).FirstOrDefault();
+            foreach (var content in richest?.PossibleContentItems ?? new BoardTileContent[0])
+                if (content.ContentType != BoardTileContentType.Note)
+                    quickInputPanel.AddQuickInputTile(content.ContentType, content.Text, content.ImageKey, content.Shape);
         }
 
         protected virtual void ShowRules() => NavigationHelpers.OpenRulesPage(this, gameType, null, null);
@@ -222,14 +273,25 @@ namespace RenteTo
         protected void tile_Tapped(object sender, EventArgs e)
         {
             var tile = (BoardTile)sender;
-            puzzleStatus.Add(tile.CycleContent());
+            var chosen = quickInputPanel?.Chosen;
+            puzzleStatus.Add(chosen == null ? tile.CycleContent() : tile.SelectContent(chosen.ContentType, chosen.Text, chosen.ImageKey, chosen.Shape));
             if (AppDelegate.SoundOnTap)
                 SoundHelpers.PlaySound(tapSound);
             CheckWinning();
         }
 
+        /// <summary>Puts the tile in its note and opens the note panel for it.</summary>
         protected void tile_Held(object sender, EventArgs e)
         {
+            var tile = (BoardTile)sender;
+            if (!tile.PossibleContentItems.Any(c => c.ContentType == BoardTileContentType.Note))
+                return;
+            ShowHideTileInputControl(false);
+            if (tile.CurrentContentType != BoardTileContentType.Note)
+                puzzleStatus.Add(tile.SelectContentType(BoardTileContentType.Note));
+            notedTile = tile;
+            tile.HighlightBorder(true, AppDelegate.AccentBrush, SizeHelper.ValueOf(2), 1f);
+            ShowHideTileInputControl(true);
         }
 
         /// <summary>Tells the player when the board has become solved; quiet while the board is set up.</summary>

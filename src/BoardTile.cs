@@ -216,6 +216,23 @@ namespace RenteTo
             }
         });
 
+        /// <summary>Puts in the tile the item that shows that value, as the quick input panel chose it.</summary>
+        public TileStatus SelectContent(BoardTileContentType contentType, string text, string image, FillShape shape) =>
+            Select(c => c.ContentType == contentType && c.Text == text && c.ImageKey == image && c.Shape == shape);
+
+        /// <summary>The characters noted in the tile.</summary>
+        internal string NoteText => possibleContentItems.FirstOrDefault(c => c.ContentType == BoardTileContentType.Note)?.Text;
+
+        /// <summary>Marks a character in the tile's note, or clears it when marked; ' ' clears them all.</summary>
+        public TileStatus ToggleNoteChar(char c) => Move(() =>
+        {
+            var note = possibleContentItems.FirstOrDefault(item => item.ContentType == BoardTileContentType.Note);
+            if (note == null)
+                return;
+            string text = note.Text ?? "";
+            note.Text = c == ' ' ? "" : text.Contains(c) ? text.Replace(c.ToString(), "") : string.Concat((text + c).OrderBy(ch => ch));
+        });
+
         public FillShape GetCurrentFullShape() => Current?.Shape ?? FillShape.Square;
 
         /// <summary>The text shown, for a fixed or editable text item; null for any other item.</summary>
@@ -231,6 +248,7 @@ namespace RenteTo
         internal virtual void SaveState(TileStatus status)
         {
             status.EditableText = GetCurrentEditableTextValue();
+            status.NoteText = NoteText;
         }
 
         /// <summary>Puts the tile back as a status found it, with no history.</summary>
@@ -239,6 +257,9 @@ namespace RenteTo
             var editable = possibleContentItems.FirstOrDefault(c => c.ContentType == BoardTileContentType.TextEditable);
             if (editable != null)
                 editable.Text = status.EditableText;
+            var note = possibleContentItems.FirstOrDefault(c => c.ContentType == BoardTileContentType.Note);
+            if (note != null)
+                note.Text = status.NoteText;
             ContentIndex = status.ContentIndex;
         }
 
@@ -330,6 +351,9 @@ namespace RenteTo
                             canvas.DrawBitmap(image.Bitmap, null, new RectF(left + w * (1 - zoom) / 2, top + h * (1 - zoom) / 2, left + w * (1 + zoom) / 2, top + h * (1 + zoom) / 2), paint);
                     }
                     break;
+                case BoardTileContentType.Note:
+                    DrawNote(canvas, content.Text, colour);
+                    break;
                 case BoardTileContentType.TextFixed:
                 case BoardTileContentType.TextEditable:
                     if (asNotation)
@@ -338,6 +362,14 @@ namespace RenteTo
                         DrawTextBlock(canvas, content);
                     break;
             }
+        }
+
+        /// <summary>Draws the noted characters small, three to a line.</summary>
+        void DrawNote(Canvas canvas, string text, Color colour)
+        {
+            float cell = Math.Min(W, H) / 3;
+            for (int i = 0; i < (text ?? "").Length; i++)
+                DrawText(canvas, text[i].ToString(), cell * (i % 3 + 0.5f), cell * (i / 3 + 0.8f), cell * 0.7f, colour, 1f);
         }
 
         /// <summary>Draws a text item in the middle of the tile.</summary>

@@ -74,5 +74,79 @@ namespace RenteTo.Tests
             Assert.Equal(0, phone.Tile(0, 1).ContentIndex);
             Assert.Equal(0, phone.Tile(2, 0).ContentIndex);
         }
+
+        static string Note(BoardTile tile) => tile.PossibleContentItems.Single(c => c.ContentType == BoardTileContentType.Note).Text;
+
+        [Fact]
+        public void NotesAreEnteredUndoneAndNeverCountAsSolved()
+        {
+            var phone = TestPhone.OpenGame("Hitori");
+            foreach (var (row, column) in HitoriShaded.Skip(1))
+                phone.TapTile(row, column);
+            phone.Hold(phone.Tile(0, 1));
+            var panel = phone.Find<NoteInputPanel>();
+            phone.TapButton("X");
+            phone.TapButton("O");
+
+            var tile = phone.Tile(0, 1);
+            Assert.Equal(BoardTileContentType.Note, tile.CurrentContentType);
+            Assert.Equal("OX", Note(tile));
+            Assert.False(phone.Solved());
+            phone.TapButton("Check");
+            Assert.Equal(FillShape.Square, tile.GetCurrentFullShape());
+            Assert.True(phone.Solved());
+
+            phone.TapButton("Undo");
+            phone.TapButton("Undo");
+            Assert.Equal("X", Note(tile));
+            phone.TapButton("OK");
+            Assert.Equal(Android.Views.ViewStates.Gone, panel.Visibility);
+        }
+
+        [Fact]
+        public void QuickInputPanelComesOnlyWithTheTrialOrThePurchaseAndSetsTheChosenValue()
+        {
+            var phone = TestPhone.New();
+            phone.Start("TentsBoardPage", new System.Collections.Generic.Dictionary<string, object> { ["SelectedLevel"] = 0 });
+            Assert.All(phone.Views().OfType<BoardTile>(), t => Assert.IsType<MiddleBarView>(t.Parent));
+
+            phone.Start("TentsBoardPage", new System.Collections.Generic.Dictionary<string, object> { ["SelectedLevel"] = 0, ["TestQuickInput"] = 1 });
+            var tentChoice = phone.Views().OfType<BoardTile>().Single(t => t.PossibleContentItems[0].ImageKey == "TileContent_tent" && !(t.Parent is MiddleBarView));
+            phone.Tap(tentChoice);
+            foreach (var (row, column) in new[] { (0, 1), (2, 0), (2, 3), (4, 1) })
+                phone.TapTile(row, column);
+
+            Assert.True(phone.Solved());
+        }
+
+        [Fact]
+        public void MovesLeftOnABoardAreThereWhenItOpensAgain()
+        {
+            var phone = TestPhone.OpenGame("Hitori");
+            phone.TapTile(0, 1);
+            phone.TapTile(2, 2, 2);
+            phone.Back();
+            phone.Back();
+
+            var again = TestPhone.OpenGame("Hitori", TestPhone.New(phone.DataDir));
+
+            Assert.Equal(FillShape.Square, again.Tile(0, 1).GetCurrentFullShape());
+            Assert.Equal(FillShape.EmptyCircle, again.Tile(2, 2).GetCurrentFullShape());
+            again.TapButton("Undo");
+            Assert.Equal(FillShape.Square, again.Tile(2, 2).GetCurrentFullShape());
+            Assert.False(again.Solved());
+        }
+
+        [Fact]
+        public void APinchZoomsTheBoardUpToItsLimit()
+        {
+            var phone = TestPhone.OpenGame("Hitori");
+            var board = phone.Find<MiddleBarView>();
+
+            phone.Pinch(board, 1.2f);
+            Assert.Equal(1.2f, board.ScaleX, 2);
+            phone.Pinch(board, 4f);
+            Assert.Equal(1.5f, board.ScaleX, 2);
+        }
     }
 }
