@@ -42,7 +42,8 @@ namespace RenteTo
             SoundOnTap = settings.GetBoolean(nameof(SoundOnTap), true);
             LightTheme = settings.GetBoolean(nameof(LightTheme), false);
             HedgehogRulesIntroShown = settings.GetBoolean(nameof(HedgehogRulesIntroShown), false);
-            // RemoveAdsPurchased is saved but not read back: only the billing client reports a purchase.
+            // The purchase is saved but not read back: only the billing client reports it.
+            RemoveAdsPurchased = false;
         }
 
         public static void SaveMainSettings(Context context)

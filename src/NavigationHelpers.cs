@@ -23,6 +23,15 @@ namespace RenteTo
             OpenRulesFile(activity, "Rules/Intro.txt");
         }
 
+        /// <summary>The free trial of the quick input panel: Tents' first puzzle, with the panel.</summary>
+        public static void QuickInputTest(Context context)
+        {
+            var intent = new Intent(context, typeof(TentsBoardPage));
+            intent.PutExtra(BaseBoardPage.SelectedLevelExtra, 0);
+            intent.PutExtra(BaseBoardPage.TestQuickInputExtra, 1);
+            context.StartActivity(intent);
+        }
+
         internal static void OpenRulesFile(Activity activity, string rulesFile)
         {
             var intent = new Intent(activity, typeof(RulesActivity));

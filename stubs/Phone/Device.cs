@@ -37,6 +37,7 @@ namespace Phone
             DataDir = dataDir;
             Directory.CreateDirectory(dataDir);
             Host.Clear();
+            Android.BillingClient.Api.PlayStore.Purchases.Clear();
             Host.DataDir = dataDir;
             Host.AssetsDir = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets");
             Host.ResourcesDir = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -390,7 +391,7 @@ namespace Phone
             {
                 case NumberPicker picker: text.Append($" value {picker.Value} of {picker.MinValue}..{picker.MaxValue}"); break;
                 case CompoundButton check: text.Append(check.Checked ? " checked" : " unchecked"); break;
-                case TextView tv when tv.Text.Length > 0: text.Append(" \"" + tv.Text.Replace("\n", "\\n") + "\""); break;
+                case TextView tv when tv.Text.Length > 0: text.Append(" \"" + tv.Text.Replace("\r", "").Replace("\n", "\\n") + "\""); break;
                 case SeekBar seek: text.Append($" progress {seek.Progress}/{seek.Max}"); break;
             }
             if (view.Tag != null)
