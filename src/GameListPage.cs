@@ -17,6 +17,9 @@ namespace RenteTo
         /// <summary>The board page of each game.</summary>
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
+            { GameType.Hedgehog, typeof(HedgehogBoardPage) },
+            { GameType.HiddenPath, typeof(HiddenPathBoardPage) },
+            { GameType.Hidoku, typeof(HidokuBoardPage) },
             { GameType.Hitori, typeof(HitoriBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
         };

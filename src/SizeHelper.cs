@@ -58,6 +58,24 @@ namespace RenteTo
             return layoutParams;
         }
 
+        static Rectangle boardFrame;
+
+        /// <summary>The large-number games: the board's frame with the whole width, kept for the two interface levels.</summary>
+        public static void InitInterfaceSizes(MiddleBarView board) => boardFrame = board.Frame;
+
+        static int PickerWidth => ValueOf(40);
+
+        /// <summary>The board keeps its top left corner; with the spinner it leaves the picker's width beside it.</summary>
+        public static Rectangle MiddleBarViewFrameFor(LargeBoardInterfaceLevel level)
+        {
+            int side = level == LargeBoardInterfaceLevel.Spinner ? boardFrame.Width - PickerWidth : boardFrame.Width;
+            return new Rectangle(boardFrame.Left, boardFrame.Top, side, side);
+        }
+
+        /// <summary>The picker stands right of the board with the spinner, and off the screen without.</summary>
+        public static Rectangle PickerContainerFrameFor(LargeBoardInterfaceLevel level) =>
+            new Rectangle(level == LargeBoardInterfaceLevel.Spinner ? boardFrame.Right - PickerWidth : ScreenWidth, boardFrame.Top, PickerWidth, boardFrame.Height);
+
         public static bool IsTablet => Math.Min(ScreenWidth, ScreenHeight) / Metrics.Density >= 600;
     }
 }

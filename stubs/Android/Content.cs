@@ -39,7 +39,7 @@ namespace Android.Content
         public override Resources Resources => resources;
         public override AssetManager Assets => assets;
         public override Context ApplicationContext => Application.Context ?? this;
-        public override string PackageName => "com.renteto.puzzles";
+        public override string PackageName => Host.PackageName;
         public override PackageManager PackageManager => packageManager;
 
         public override ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);

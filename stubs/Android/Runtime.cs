@@ -33,6 +33,7 @@ namespace Android.Runtime
         internal static string DataDir = ".";
         internal static string AssetsDir = "Assets";
         internal static string ResourcesDir = "Resources";
+        internal static string PackageName;
 
         /// <summary>One line for each toast, dialog, sound and intent that leaves the app.</summary>
         internal static Action<string> Report = line => { };

@@ -27,6 +27,7 @@ namespace Phone
         readonly Assembly app;
         readonly List<Activity> stack = new List<Activity>();
         readonly List<AlertDialog> dialogs = new List<AlertDialog>();
+        readonly string applicationLabel;
         List<View> chain;
         View consumer;
 
@@ -41,6 +42,10 @@ namespace Phone
             Host.DataDir = dataDir;
             Host.AssetsDir = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets");
             Host.ResourcesDir = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+            var manifest = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root;
+            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+            Host.PackageName = (string)manifest.Attribute("package");
+            applicationLabel = (string)manifest.Element("application")?.Attribute(android + "label");
             Host.Report = line => Log.Add(line);
             Host.StartActivity = (context, intent) =>
             {
@@ -118,7 +123,7 @@ namespace Phone
             SetDisplay(type);
             var activity = (Activity)Activator.CreateInstance(type, true);
             activity.Intent = intent;
-            activity.Title = type.GetCustomAttribute<ActivityAttribute>()?.Label;
+            activity.Title = type.GetCustomAttribute<ActivityAttribute>()?.Label ?? applicationLabel;
             stack.Add(activity);
             activity.PerformCreate(null);
             activity.PerformStart();
