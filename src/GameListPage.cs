@@ -17,8 +17,14 @@ namespace RenteTo
         /// <summary>The board page of each game.</summary>
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
+            { GameType.CoffeeAndSugar, typeof(CoffeeAndSugarBoardPage) },
             { GameType.Hitori, typeof(HitoriBoardPage) },
+            { GameType.LineSweeper, typeof(LineSweeperBoardPage) },
+            { GameType.Masyu, typeof(MasyuBoardPage) },
+            { GameType.NumberLink, typeof(NumberLinkBoardPage) },
+            { GameType.NumberPath, typeof(NumberPathBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
+            { GameType.Yalooniq, typeof(YalooniqBoardPage) },
         };
 
         protected override void OnCreate(Bundle savedInstanceState)

@@ -74,7 +74,7 @@ namespace RenteTo
             int x = (int)(t1.X / tileWidth);
             int i = (y * this.boardSize) + x;
             // Off-board points are ignored, so tileDragPosition keeps the last cell on the board.
-            if (i < 0 || i >= this.boardSize * this.boardSize)
+            if (x < 0 || x >= this.boardSize || i < 0 || i >= this.boardSize * this.boardSize)
             {
                 return;
             }
