@@ -82,7 +82,7 @@ namespace RenteTo
 				t.BackgroundItemOpacity = 0.8f;
 
 				// The hint number comes from ParseCharEsa applied to the setup character.
-				t.AddPossibleContent(BoardTileContentType.TextFixed, BaseBoardPage.ParseCharEsa(this.initialSetup[tileIndex]).ToString(), fillMode: ContentBrush.White);
+				t.AddPossibleContent(BoardTileContentType.TextFixed, BaseBoardPage.ParseCharEsa(this.initialSetup[tileIndex]).ToString(), brush: ContentBrush.White);
 				t.CycleContent();
 			}
 

@@ -17,7 +17,22 @@ namespace RenteTo
         /// <summary>The board page of each game.</summary>
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
+            { GameType.CastleBailey, typeof(CastleBaileyBoardPage) },
+            { GameType.Clouds, typeof(CloudsBoardPage) },
+            { GameType.Consecutives, typeof(ConsecutivesBoardPage) },
+            { GameType.DesertDunes, typeof(DesertDunesBoardPage) },
+            { GameType.DigitalBattleShips, typeof(DigitalBattleShipsBoardPage) },
+            { GameType.DisconnectFour, typeof(DisconnectFourBoardPage) },
+            { GameType.Fillomino, typeof(FillominoBoardPage) },
+            { GameType.FourMeNot, typeof(FourMeNotBoardPage) },
+            { GameType.FussyWaiter, typeof(FussyWaiterBoardPage) },
+            { GameType.Futoshiki, typeof(FutoshikiBoardPage) },
+            { GameType.Gardener, typeof(GardenerBoardPage) },
+            { GameType.HiddenStars, typeof(HiddenStarsBoardPage) },
             { GameType.Hitori, typeof(HitoriBoardPage) },
+            { GameType.HolidayIsland, typeof(HolidayIslandBoardPage) },
+            { GameType.Kakurasu, typeof(KakurasuBoardPage) },
+            { GameType.Kakuro, typeof(KakuroBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
         };
 

@@ -63,13 +63,13 @@ namespace RenteTo
 				// either sure-empty or sea.
 				if (!AppDelegate.InvertTapOrder) {
 					newTile.AddPossibleContent (BoardTileContentType.EmptySure);
-					newTile.AddPossibleContent (BoardTileContentType.Image, imageName: "Images/TileContent/sea.png");
+					newTile.AddPossibleContent (BoardTileContentType.Image, image: "Images/TileContent/sea.png");
 				} else {
-					newTile.AddPossibleContent (BoardTileContentType.Image, imageName: "Images/TileContent/sea.png");
+					newTile.AddPossibleContent (BoardTileContentType.Image, image: "Images/TileContent/sea.png");
 					newTile.AddPossibleContent (BoardTileContentType.EmptySure);
 				}
 
-				newTile.AddPossibleContent (BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+				newTile.AddPossibleContent (BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 				newTile.Tapped += tile_Tapped;
 				newTile.Held += this.tile_Held;

@@ -137,7 +137,7 @@ namespace RenteTo
 				newTile.AddPossibleContent (BoardTileContentType.EmptySure);
 			}
 
-			newTile.AddPossibleContent (BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+			newTile.AddPossibleContent (BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 			newTile.Tapped += tile_Tapped;
 			newTile.Held += this.tile_Held;
