@@ -4,10 +4,10 @@ using Android.Graphics;
 namespace RenteTo
 {
     /// <summary>
-    /// A black Kakuro square that gives the sums of the runs beside it. Its hint is written
+    /// A dark Kakuro square that gives the sums of the runs beside it. Its hint is written
     /// "down\across": the sum of the run below before the backslash, the sum of the run to the
     /// right after it, either left out where there is no run ("20\", "\24", "17\16"); a hint with
-    /// no backslash ("X") is a plain black square.
+    /// no backslash ("X") is a plain dark square.
     /// </summary>
     public class KakuroHintBoardTile : BoardTile
     {
