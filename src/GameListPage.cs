@@ -18,6 +18,21 @@ namespace RenteTo
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
             { GameType.Hitori, typeof(HitoriBoardPage) },
+            { GameType.Knightoku, typeof(KnightokuBoardPage) },
+            { GameType.Kropki, typeof(KropkiBoardPage) },
+            { GameType.Landscaper, typeof(LandscaperBoardPage) },
+            { GameType.Landscapes, typeof(LandscapesBoardPage) },
+            { GameType.LightBattleShips, typeof(LightBattleShipsBoardPage) },
+            { GameType.LightenUp, typeof(LightenUpBoardPage) },
+            { GameType.Lighthouses, typeof(LighthousesBoardPage) },
+            { GameType.Lits, typeof(LitsBoardPage) },
+            { GameType.Magnets, typeof(MagnetsBoardPage) },
+            { GameType.Mathrax, typeof(MathraxBoardPage) },
+            { GameType.MineShips, typeof(MineShipsBoardPage) },
+            { GameType.Minesweeper, typeof(MinesweeperBoardPage) },
+            { GameType.MiniLits, typeof(MiniLitsBoardPage) },
+            { GameType.Mirrors, typeof(MirrorsBoardPage) },
+            { GameType.MoreOrLess, typeof(MoreOrLessBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
         };
 

@@ -96,12 +96,12 @@ namespace RenteTo
 					newTile.AddPossibleContent (BoardTileContentType.TextFixed, (num + 1).ToString ());
 				}
 
-				newTile.AddPossibleContent (BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+				newTile.AddPossibleContent (BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 				newTile.Tapped += tile_Tapped;
 				newTile.Held += this.tile_Held;
 			} else {
-				newTile.AddPossibleContent (BoardTileContentType.TextFixed, initialSetup [tileIndex].ToString (), contentBrush: ContentBrush.Subtle);
+				newTile.AddPossibleContent (BoardTileContentType.TextFixed, initialSetup [tileIndex].ToString (), brush: ContentBrush.Subtle);
 				newTile.CycleContent ();
 			}
 

@@ -150,7 +150,7 @@ namespace RenteTo
 				newTile.AddPossibleContent (BoardTileContentType.TextFixed, (num + 1).ToString ());
 			}
 
-			newTile.AddPossibleContent (BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+			newTile.AddPossibleContent (BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 			newTile.Tapped += tile_Tapped;
 			newTile.Held += this.tile_Held;

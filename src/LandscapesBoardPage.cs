@@ -118,7 +118,7 @@ namespace RenteTo
 						newTile.AddPossibleContent (BoardTileContentType.EmptySure);
 					}
 
-					newTile.AddPossibleContent (BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+					newTile.AddPossibleContent (BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 					newTile.Tapped += tile_Tapped;
 					// Every tap repaints all region backgrounds after the base handler runs.

@@ -86,14 +86,14 @@ namespace RenteTo
 				newTile.AddPossibleContent (BoardTileContentType.FullSure, null, null, ContentBrush.Normal, FillShape.UpEnding);
 				newTile.AddPossibleContent (BoardTileContentType.FullSure, null, null, ContentBrush.Normal, FillShape.RightEnding);
 				newTile.AddPossibleContent (BoardTileContentType.FullSure, null, null, ContentBrush.Normal, FillShape.DownEnding);
-				newTile.AddPossibleContent (BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+				newTile.AddPossibleContent (BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 				newTile.Tapped += this.tile_Tapped;
 				newTile.Held += this.tile_Held;
 
 				break;
 			case 'W':
-				newTile.AddPossibleContent (BoardTileContentType.EmptySure, contentBrush: ContentBrush.Subtle);
+				newTile.AddPossibleContent (BoardTileContentType.EmptySure, brush: ContentBrush.Subtle);
 				newTile.CycleContent ();
 				break;
 			case 'O':
@@ -127,7 +127,7 @@ namespace RenteTo
 
 			default:
 				int value = ParseCharEsa (initialChar);
-				newTile.AddPossibleContent (BoardTileContentType.TextFixed, value.ToString(), contentBrush: ContentBrush.Subtle);
+				newTile.AddPossibleContent (BoardTileContentType.TextFixed, value.ToString(), brush: ContentBrush.Subtle);
 				newTile.SetBackgroundItem (BoardTileContentType.Image, null, "Images/TileContent/lighthouse.png", ContentBrush.Normal, FillShape.Circle, 0.5f, true);
 				newTile.CycleContent ();
 				break;

@@ -358,7 +358,7 @@ namespace RenteTo
 		/// None means the shape cannot be entered that way. An entry of None takes the shape's
 		/// first exit.
 		/// </summary>
-		private static TileSide GetNextTileDirection(BoardTile tile, TileSide enteringFrom)
+		private TileSide GetNextTileDirection(BoardTile tile, TileSide enteringFrom)
 		{
 			if (tile.CurrentContentType != BoardTileContentType.FullSure)
 			{
