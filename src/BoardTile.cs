@@ -334,7 +334,7 @@ namespace RenteTo
             var colour = BrushColour(content.Brush);
             switch (content.ContentType)
             {
-                case BoardTileContentType.EmptySure:
+                case BoardTileContentType.EmptySure when content.ImageKey == null:
                     using (var paint = DrawHelpers.CreateFillPaint(colour, content.Opacity, true))
                         canvas.DrawCircle(W / 2, H / 2, Math.Min(W, H) / 12, paint);
                     break;
@@ -342,6 +342,7 @@ namespace RenteTo
                     DrawShape(canvas, content.Shape, new RectF(left, top, left + w, top + h), colour, content.Opacity);
                     break;
                 case BoardTileContentType.Image:
+                case BoardTileContentType.EmptySure:
                     if (content.Image == null && content.ImageKey != null)
                         content.Image = ImageHelper.LoadImage(Context, content.ImageKey);
                     if (content.Image is BitmapDrawable image)
