@@ -18,7 +18,22 @@ namespace RenteTo
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
             { GameType.Hitori, typeof(HitoriBoardPage) },
+            { GameType.Mosaik, typeof(MosaikBoardPage) },
+            { GameType.Nooks, typeof(NooksBoardPage) },
+            { GameType.NoughtsAndCrosses, typeof(NoughtsAndCrossesBoardPage) },
+            { GameType.NumberCrossing, typeof(NumberCrossingBoardPage) },
+            { GameType.Nurikabe, typeof(NurikabeBoardPage) },
+            { GameType.OddsAreEven, typeof(OddsAreEvenBoardPage) },
+            { GameType.Orchards, typeof(OrchardsBoardPage) },
+            { GameType.PaintTheNurikabe, typeof(PaintTheNurikabeBoardPage) },
+            { GameType.Pairakabe, typeof(PairakabeBoardPage) },
+            { GameType.ParkingLot, typeof(ParkingLotBoardPage) },
+            { GameType.ParkLakes, typeof(ParkLakesBoardPage) },
+            { GameType.Pata, typeof(PataBoardPage) },
+            { GameType.PowerGrid, typeof(PowerGridBoardPage) },
+            { GameType.ProductSentinels, typeof(ProductSentinelsBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
+            { GameType.Trees, typeof(ParksBoardPage) },
         };
 
         protected override void OnCreate(Bundle savedInstanceState)

@@ -80,7 +80,7 @@ namespace RenteTo
 				{
 					content = ParseCharEsa(this.initialSetup[tileIndex]).ToString();
 				}
-				t.AddPossibleContent(BoardTileContentType.TextFixed, content, fillMode: ContentBrush.White);
+				t.AddPossibleContent(BoardTileContentType.TextFixed, content, brush: ContentBrush.White);
 				t.CycleContent();
 			}
 
