@@ -56,7 +56,7 @@ namespace RenteTo
 			if (this.initialSetupNumbers[tileIndex] != "" && this.initialSetupNumbers[tileIndex] != ".")
 			{
 				string tempContent = ParseCharEsa(this.initialSetupNumbers[tileIndex][0]).ToString();
-				t.SetBackgroundItem(BoardTileContentType.TextFixed, tempContent, fillMode: ContentBrush.Subtle);
+				t.SetBackgroundItem(BoardTileContentType.TextFixed, tempContent, brush: ContentBrush.Subtle);
 			}
 
 			this.tiles.Add(t);

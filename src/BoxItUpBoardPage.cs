@@ -55,7 +55,7 @@ namespace RenteTo
 			// can be several characters long.
 			if (this.initialSetupNumbers[tileIndex] != "")
 			{
-				t.SetBackgroundItem(BoardTileContentType.TextFixed, this.initialSetupNumbers[tileIndex], fillMode: ContentBrush.Subtle);
+				t.SetBackgroundItem(BoardTileContentType.TextFixed, this.initialSetupNumbers[tileIndex], brush: ContentBrush.Subtle);
 			}
 
 			this.tiles.Add(t);

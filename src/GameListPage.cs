@@ -17,7 +17,24 @@ namespace RenteTo
         /// <summary>The board page of each game.</summary>
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
+            { GameType.BoxItAgain, typeof(BoxItAgainBoardPage) },
+            { GameType.BoxItAround, typeof(BoxItAroundBoardPage) },
+            { GameType.BoxItUp, typeof(BoxItUpBoardPage) },
+            { GameType.CarpentersSquare, typeof(CarpentersSquareBoardPage) },
+            { GameType.Domino, typeof(DominoBoardPage) },
+            { GameType.FenceItUp, typeof(FenceItUpBoardPage) },
+            { GameType.FenceLits, typeof(FenceLitsBoardPage) },
+            { GameType.FenceSentinels, typeof(FenceSentinelsBoardPage) },
+            { GameType.Galaxies, typeof(GalaxiesBoardPage) },
             { GameType.Hitori, typeof(HitoriBoardPage) },
+            { GameType.Loopy, typeof(LoopyBoardPage) },
+            { GameType.Neighbours, typeof(NeighboursBoardPage) },
+            { GameType.NorthPoleFishing, typeof(NorthPoleFishingBoardPage) },
+            { GameType.OverUnder, typeof(OverUnderBoardPage) },
+            { GameType.Planks, typeof(PlanksBoardPage) },
+            { GameType.Rooms, typeof(RoomsBoardPage) },
+            { GameType.SheepAndWolves, typeof(SheepAndWolvesBoardPage) },
+            { GameType.SlitherLink, typeof(SlitherLinkBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
         };
 

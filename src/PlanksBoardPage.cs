@@ -81,7 +81,7 @@ namespace RenteTo
 			// nail.
 			if (initialSetup[tileIndex] == 'O')
             {
-                newTile.SetBackgroundItem2(BoardTileContentType.Image, imageKey: "Images/TileContent/nail_head.png");
+                newTile.SetBackgroundItem2(BoardTileContentType.Image, image: "Images/TileContent/nail_head.png");
 			}
 
 			tiles.Add(newTile);

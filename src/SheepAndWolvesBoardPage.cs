@@ -11,7 +11,7 @@ namespace RenteTo
         /// Sheep and Wolves screen: the player draws borders, and checking is handled by the border
         /// path base class.
         /// </summary>
-        public SheepAndWolvesBoardPage() : base(GameType.SheepAndWolves, bottomInfoImage: null) { }
+        public SheepAndWolvesBoardPage() : base(GameType.SheepAndWolves, possibleInput: null) { }
 
         protected override void SetupBoard()
         {
