@@ -96,7 +96,7 @@ namespace RenteTo
 					boardTile.AddPossibleContent(BoardTileContentType.EmptySure);
 				}
 
-				boardTile.AddPossibleContent(BoardTileContentType.Note, contentBrush: ContentBrush.Accent);
+				boardTile.AddPossibleContent(BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 				boardTile.Tapped += tile_Tapped;
 				boardTile.Held += tile_Held;

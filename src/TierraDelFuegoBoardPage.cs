@@ -52,14 +52,14 @@ namespace RenteTo
                 if (!AppDelegate.InvertTapOrder)
                 {
 					newTile.AddPossibleContent(BoardTileContentType.EmptySure);
-                    newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/TileContent/sea.png");
+                    newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/TileContent/sea.png");
                 }
                 else
                 {
-                    newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/TileContent/sea.png");
+                    newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/TileContent/sea.png");
                     newTile.AddPossibleContent(BoardTileContentType.EmptySure);
                 }
-                newTile.AddPossibleContent(BoardTileContentType.Note, ContentBrush.Accent);
+                newTile.AddPossibleContent(BoardTileContentType.Note, brush: ContentBrush.Accent);
 
                 newTile.Tapped += tile_Tapped;
                 newTile.Held += tile_Held;

@@ -49,22 +49,22 @@ namespace RenteTo
                 if (!AppDelegate.InvertTapOrder)
                 {
 					newTile.AddPossibleContent(BoardTileContentType.EmptySure);
-                    newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/TileContent/tower_wall.png");
+                    newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/TileContent/tower_wall.png");
                 }
                 else
                 {
-                    newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/TileContent/tower_wall.png");
+                    newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/TileContent/tower_wall.png");
                     newTile.AddPossibleContent(BoardTileContentType.EmptySure);
                 }
 
-                newTile.AddPossibleContent(BoardTileContentType.Note, ContentBrush.Accent);
+                newTile.AddPossibleContent(BoardTileContentType.Note, brush: ContentBrush.Accent);
 
                 newTile.Tapped += tile_Tapped;
                 newTile.Held += tile_Held;
             }
             else if (c == '*') //свободная плитка со знаком
             {
-                newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/128/signpost.png");
+                newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/128/signpost.png");
 				newTile.CycleContent();
             }
             else

@@ -46,14 +46,14 @@ namespace RenteTo
                 if (!AppDelegate.InvertTapOrder)
                 {
 					newTile.AddPossibleContent(BoardTileContentType.EmptySure);
-                    newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/TileContent/tower_wall2.png");
+                    newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/TileContent/tower_wall2.png");
                 }
                 else
                 {
-                    newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/TileContent/tower_wall2.png");
+                    newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/TileContent/tower_wall2.png");
                     newTile.AddPossibleContent(BoardTileContentType.EmptySure);
                 }
-                newTile.AddPossibleContent(BoardTileContentType.Note, ContentBrush.Accent);
+                newTile.AddPossibleContent(BoardTileContentType.Note, brush: ContentBrush.Accent);
 
                 newTile.Tapped += tile_Tapped;
                 newTile.Held += tile_Held;
@@ -67,7 +67,7 @@ namespace RenteTo
 				// since the player cannot mark it.
 				if (solutionString[tileIndex] == 'X')
 				{
-					newTile.SetBackgroundItem(BoardTileContentType.Image, imageKey: "Images/TileContent/tower_wall2.png", opacity: 0.6f, isFixed: true);
+					newTile.SetBackgroundItem(BoardTileContentType.Image, image: "Images/TileContent/tower_wall2.png", opacity: 0.6f, isFixed: true);
 				}
             }
 

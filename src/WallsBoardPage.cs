@@ -53,9 +53,9 @@ namespace RenteTo
             if (c == 'H' || c == 'V' || c == '.')
 			{
 	            newTile.AddPossibleContent(BoardTileContentType.EmptyUndefined);
-	            newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/TileContent/wall_vertical.png");
-	            newTile.AddPossibleContent(BoardTileContentType.Image, imageKey: "Images/TileContent/wall_horizontal.png");
-	            newTile.AddPossibleContent(BoardTileContentType.Note, ContentBrush.Accent);
+	            newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/TileContent/wall_vertical.png");
+	            newTile.AddPossibleContent(BoardTileContentType.Image, image: "Images/TileContent/wall_horizontal.png");
+	            newTile.AddPossibleContent(BoardTileContentType.Note, brush: ContentBrush.Accent);
 
 	            newTile.Tapped += tile_Tapped;
 	            newTile.Held += tile_Held;
