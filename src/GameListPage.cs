@@ -18,7 +18,21 @@ namespace RenteTo
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
             { GameType.Hitori, typeof(HitoriBoardPage) },
+            { GameType.Tapa, typeof(TapaBoardPage) },
+            { GameType.TapaIslands, typeof(TapaIslandsBoardPage) },
+            { GameType.TapAlike, typeof(TapAlikeBoardPage) },
+            { GameType.TapARow, typeof(TapARowBoardPage) },
+            { GameType.TapDifferently, typeof(TapDifferentlyBoardPage) },
+            { GameType.Tatami, typeof(TatamiBoardPage) },
+            { GameType.Tatamino, typeof(TataminoBoardPage) },
+            { GameType.TennerGrid, typeof(TennerGridBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
+            { GameType.TheOddBrick, typeof(TheOddBrickBoardPage) },
+            { GameType.Thermometers, typeof(ThermometersBoardPage) },
+            { GameType.TierraDelFuego, typeof(TierraDelFuegoBoardPage) },
+            { GameType.TurnTwice, typeof(TurnTwiceBoardPage) },
+            { GameType.Walls, typeof(WallsBoardPage) },
+            { GameType.WallSentinels, typeof(WallSentinelsBoardPage) },
         };
 
         protected override void OnCreate(Bundle savedInstanceState)
