@@ -51,7 +51,7 @@ namespace RenteTo.Tests
             phone.TapTile(0, 0, 2);
             Assert.True(Filled(0) && Filled(1) && Filled(2) && Filled(3));
 
-            // A third tap empties the top again, a tap lower down drains everything above it.
+            // A tap that empties a filled cell drains the cells above it; those below stay.
             phone.TapTile(1, 0, 1);
             Assert.Equal(BoardTileContentType.EmptyUndefined, phone.Tile(1, 0).CurrentContentType);
             Assert.Equal(BoardTileContentType.EmptyUndefined, phone.Tile(0, 0).CurrentContentType);
