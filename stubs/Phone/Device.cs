@@ -27,6 +27,7 @@ namespace Phone
         readonly Assembly app;
         readonly List<Activity> stack = new List<Activity>();
         readonly List<AlertDialog> dialogs = new List<AlertDialog>();
+        readonly string applicationLabel;
         List<View> chain;
         View consumer;
 
@@ -37,9 +38,14 @@ namespace Phone
             DataDir = dataDir;
             Directory.CreateDirectory(dataDir);
             Host.Clear();
+            Android.BillingClient.Api.PlayStore.Purchases.Clear();
             Host.DataDir = dataDir;
             Host.AssetsDir = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets");
             Host.ResourcesDir = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+            var manifest = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root;
+            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+            Host.PackageName = (string)manifest.Attribute("package");
+            applicationLabel = (string)manifest.Element("application")?.Attribute(android + "label");
             Host.Report = line => Log.Add(line);
             Host.StartActivity = (context, intent) =>
             {
@@ -117,7 +123,7 @@ namespace Phone
             SetDisplay(type);
             var activity = (Activity)Activator.CreateInstance(type, true);
             activity.Intent = intent;
-            activity.Title = type.GetCustomAttribute<ActivityAttribute>()?.Label;
+            activity.Title = type.GetCustomAttribute<ActivityAttribute>()?.Label ?? applicationLabel;
             stack.Add(activity);
             activity.PerformCreate(null);
             activity.PerformStart();
@@ -390,7 +396,7 @@ namespace Phone
             {
                 case NumberPicker picker: text.Append($" value {picker.Value} of {picker.MinValue}..{picker.MaxValue}"); break;
                 case CompoundButton check: text.Append(check.Checked ? " checked" : " unchecked"); break;
-                case TextView tv when tv.Text.Length > 0: text.Append(" \"" + tv.Text.Replace("\n", "\\n") + "\""); break;
+                case TextView tv when tv.Text.Length > 0: text.Append(" \"" + tv.Text.Replace("\r", "").Replace("\n", "\\n") + "\""); break;
                 case SeekBar seek: text.Append($" progress {seek.Progress}/{seek.Max}"); break;
             }
             if (view.Tag != null)
