@@ -91,7 +91,7 @@ namespace RenteTo
 		{
 			var t = new BoardTile(this, this.tileWidth, tileIndex);
 
-			t.AddPossibleContent(BoardTileContentType.TextFixed, outerBoardFixedValue, fillMode: ContentBrush.Subtle);
+			t.AddPossibleContent(BoardTileContentType.TextFixed, outerBoardFixedValue, brush: ContentBrush.Subtle);
 			// This cycles the tile onto its only content, so the number shows at once. The tile
 			// gets no tap handler, so it stays fixed.
 			t.CycleContent();

@@ -108,7 +108,7 @@ namespace RenteTo
 				tempContent = theNumber == -1 ? tempNumber.ToString() : theNumber.ToString();   //The ternary check is there just for case of empty border (without atom)
 			}
 
-			t.AddPossibleContent(BoardTileContentType.TextFixed, tempContent, fillMode: ContentBrush.Subtle);
+			t.AddPossibleContent(BoardTileContentType.TextFixed, tempContent, brush: ContentBrush.Subtle);
 			t.CycleContent();
 
 			t.FadeIn();

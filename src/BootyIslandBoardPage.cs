@@ -95,7 +95,7 @@ namespace RenteTo
 				t.BackgroundItemOpacity = 0.9f;                
 				// The note number is taken from solutionString, not initialSetup, at the same
 				// index.
-				t.AddPossibleContent(BoardTileContentType.TextFixed, BaseBoardPage.ParseCharEsa(this.solutionString[tileIndex]).ToString(), fillMode: ContentBrush.Black);
+				t.AddPossibleContent(BoardTileContentType.TextFixed, BaseBoardPage.ParseCharEsa(this.solutionString[tileIndex]).ToString(), brush: ContentBrush.Black);
 				t.CycleContent();
 			}
 

@@ -76,7 +76,7 @@ namespace RenteTo
 			}
 			else
 			{
-				t.AddPossibleContent(BoardTileContentType.Image, imageFilePath: string.Format("Images/TileContent/arrow{0}.png", content), fillMode: ContentBrush.Normal);
+				t.AddPossibleContent(BoardTileContentType.Image, image: string.Format("Images/TileContent/arrow{0}.png", content), brush: ContentBrush.Normal);
 				t.CycleContent();
 			}
 

@@ -17,6 +17,20 @@ namespace RenteTo
         /// <summary>The board page of each game.</summary>
         static readonly Dictionary<GameType, Type> Pages = new Dictionary<GameType, Type>
         {
+            { GameType.Abc, typeof(AbcBoardPage) },
+            { GameType.AbstractPainting, typeof(AbstractPaintingBoardPage) },
+            { GameType.Archipelago, typeof(ArchipelagoBoardPage) },
+            { GameType.BalancedTapas, typeof(BalancedTapasBoardPage) },
+            { GameType.BattleShips, typeof(BattleShipsBoardPage) },
+            { GameType.BlackBox, typeof(BlackBoxBoardPage) },
+            { GameType.BootyIsland, typeof(BootyIslandBoardPage) },
+            { GameType.BotanicalPark, typeof(BotanicalParkBoardPage) },
+            { GameType.Branches, typeof(BranchesBoardPage) },
+            { GameType.Bridges, typeof(BridgesBoardPage) },
+            { GameType.BusySeas, typeof(BusySeasBoardPage) },
+            { GameType.BWTapa, typeof(BWTapaBoardPage) },
+            { GameType.Calcudoku, typeof(CalcudokuBoardPage) },
+            { GameType.CarpentersWall, typeof(CarpentersWallBoardPage) },
             { GameType.Hitori, typeof(HitoriBoardPage) },
             { GameType.Tents, typeof(TentsBoardPage) },
         };
