@@ -61,6 +61,8 @@ namespace RenteTo
             {
                 frame = value;
                 LayoutParameters = SizeHelper.FrameLayoutParams(value);
+                // Width and Height hold from now on: pages size their layers by them while setting up.
+                Layout(value.Left, value.Top, value.Right, value.Bottom);
             }
         }
 

@@ -361,6 +361,9 @@ namespace Android.Views
 
         internal virtual int NaturalHeight() => Math.Max(MinimumHeight, PaddingTop + PaddingBottom);
 
+        /// <summary>Places the view in its parent at once, as the layout pass would (right and bottom exclusive).</summary>
+        public void Layout(int l, int t, int r, int b) => SetFrame(l, t, r - l, b - t);
+
         internal void SetFrame(int left, int top, int width, int height)
         {
             int oldWidth = Width, oldHeight = Height;
