@@ -372,11 +372,13 @@ namespace RenteTo
                 DrawText(canvas, text[i].ToString(), cell * (i % 3 + 0.5f), cell * (i / 3 + 0.8f), cell * 0.7f, colour, 1f);
         }
 
-        /// <summary>Draws a text item in the middle of the tile.</summary>
+        /// <summary>Draws a text item in the middle of the tile; a text of several lines ("\r\n") gets them one under another, smaller.</summary>
         protected virtual void DrawTextBlock(Canvas canvas, BoardTileContent content, Color? overrideColour = null)
         {
-            float size = Math.Min(W, H) * 0.6f * content.SizeRatio;
-            DrawText(canvas, content.Text, W / 2, (H + size * 0.7f) / 2, size, overrideColour ?? BrushColour(content.Brush), content.Opacity);
+            var lines = (content.Text ?? "").Replace("\r", "").Split('\n');
+            float size = Math.Min(W, H) * 0.6f * content.SizeRatio / lines.Length;
+            for (int i = 0; i < lines.Length; i++)
+                DrawText(canvas, lines[i], W / 2, (H + size * 0.7f) / 2 + size * 1.2f * (i - (lines.Length - 1) / 2f), size, overrideColour ?? BrushColour(content.Brush), content.Opacity);
         }
 
         protected static void DrawText(Canvas canvas, string text, float x, float baseline, float size, Color colour, float opacity)
