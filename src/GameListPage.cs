@@ -20,6 +20,7 @@ namespace RenteTo
             { GameType.Abc, typeof(AbcBoardPage) },
             { GameType.AbstractPainting, typeof(AbstractPaintingBoardPage) },
             { GameType.Archipelago, typeof(ArchipelagoBoardPage) },
+            { GameType.Arrows, typeof(ArrowsBoardPage) },
             { GameType.BalancedTapas, typeof(BalancedTapasBoardPage) },
             { GameType.BattleShips, typeof(BattleShipsBoardPage) },
             { GameType.BlackBox, typeof(BlackBoxBoardPage) },
