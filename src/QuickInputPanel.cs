@@ -34,7 +34,8 @@ namespace RenteTo
             float side = SizeHelper.AdHeight;
             var choice = new BoardTile(page, side, choices.Count);
             choice.AddPossibleContent(contentType, text, image, contentType == BoardTileContentType.Note ? ContentBrush.Accent : ContentBrush.Normal, shape);
-            choice.LayoutParameters = new LinearLayout.LayoutParams((int)side, (int)side);
+            // The choices share the bar's width.
+            choice.LayoutParameters = new LinearLayout.LayoutParams(0, LinearLayout.LayoutParams.MatchParent, 1f);
             choice.Tapped += (sender, e) => Choose(choice);
             choices.Add(choice);
             row.AddView(choice);
