@@ -307,8 +307,18 @@ namespace RenteTo
             _ => AppDelegate.ForegroundBrush,
         };
 
-        float W => Width > 0 ? Width : TileWidth;
-        float H => Height > 0 ? Height : TileHeight;
+        /// <summary>The tile's size: as laid out, or as the board gave it before layout.</summary>
+        protected float W => Width > 0 ? Width : TileWidth;
+        protected float H => Height > 0 ? Height : TileHeight;
+
+        /// <summary>The four sides, the one nearest to the last tap first.</summary>
+        protected TileSide[] SidesNearestTap()
+        {
+            var sides = new[] { TileSide.Left, TileSide.Top, TileSide.Right, TileSide.Bottom };
+            var distances = new[] { positionOfTap.X, positionOfTap.Y, W - positionOfTap.X, H - positionOfTap.Y };
+            Array.Sort(distances, sides);
+            return sides;
+        }
 
         protected override void OnDraw(Canvas canvas)
         {

@@ -39,7 +39,7 @@ namespace RenteTo
             this.background2Opacity = background2Opacity;
             Tapped += (sender, e) =>
             {
-                TileSide side = NearestSide(GetPositionOfTap());
+                TileSide side = SidesNearestTap()[0];
                 if ((fixedBorders & side) == 0)
                     BorderTapped?.Invoke(this, side);
             };
@@ -96,17 +96,6 @@ namespace RenteTo
         public new BoardTileContent SetBackgroundItem2(BoardTileContentType contentType, string text = null, string image = null, ContentBrush brush = ContentBrush.Normal, FillShape shape = FillShape.Square, float opacity = 1f) =>
             base.SetBackgroundItem2(contentType, text, image, brush, shape, opacity * background2Opacity);
 
-        TileSide NearestSide(PointF tap)
-        {
-            float w = Width > 0 ? Width : TileWidth, h = Height > 0 ? Height : TileHeight;
-            float[] distances = { tap.X, tap.Y, w - tap.X, h - tap.Y };
-            int nearest = 0;
-            for (int i = 1; i < distances.Length; i++)
-                if (distances[i] < distances[nearest])
-                    nearest = i;
-            return Sides[nearest];
-        }
-
         internal override void SaveState(TileStatus status)
         {
             base.SaveState(status);
@@ -123,7 +112,7 @@ namespace RenteTo
         protected override void OnDraw(Canvas canvas)
         {
             base.OnDraw(canvas);
-            float w = Width > 0 ? Width : TileWidth, h = Height > 0 ? Height : TileHeight;
+            float w = W, h = H;
             float width = Math.Max(2f, tileSide / 12);
             bool fixedInAccent = (Context as BaseBoardPage)?.drawFixedBorderInAccent == true;
             for (int i = 0; i < Sides.Length; i++)

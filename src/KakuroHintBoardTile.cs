@@ -31,7 +31,7 @@ namespace RenteTo
             base.OnDraw(canvas);
             if (downSum.Length == 0 && acrossSum.Length == 0)
                 return;
-            float w = Width > 0 ? Width : TileWidth, h = Height > 0 ? Height : TileHeight;
+            float w = W, h = H;
             using (var line = DrawHelpers.CreateDrawPaint(AppDelegate.BackgroundBrush, 1f, 1f))
                 canvas.DrawLine(0, 0, w, h, line);
             // Each sum sits in its half: the down sum in the bottom left, the across sum in the top right.

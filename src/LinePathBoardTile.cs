@@ -48,10 +48,7 @@ namespace RenteTo
 
         void LinePathBoardTile_Tapped(object sender, EventArgs e)
         {
-            var tap = GetPositionOfTap();
-            var sides = new[] { TileSide.Left, TileSide.Top, TileSide.Right, TileSide.Bottom };
-            var distances = new[] { tap.X, tap.Y, tileSide - tap.X, tileSide - tap.Y };
-            Array.Sort(distances, sides);
+            var sides = SidesNearestTap();
             BorderTapped?.Invoke(this, sides[0], sides[1]);
         }
 
