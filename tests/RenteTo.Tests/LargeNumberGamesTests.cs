@@ -6,7 +6,8 @@ using Xunit;
 
 namespace RenteTo.Tests
 {
-    public class Issue15GamesTests
+    /// <summary>The large-number games Hedgehog (five variants), HiddenPath and Hidoku: each plays to a win, then the rules their pages check.</summary>
+    public class LargeNumberGamesTests
     {
         static string[] Record(string game, int level) =>
             File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Assets/Puzzles", game + ".txt"))[level].Split('\t');

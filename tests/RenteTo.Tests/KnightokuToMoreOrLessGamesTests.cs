@@ -5,7 +5,7 @@ using Xunit;
 namespace RenteTo.Tests
 {
     /// <summary>The board games Knightoku to MoreOrLess, played on each one's first puzzle.</summary>
-    public class Issue9GamesTests
+    public class KnightokuToMoreOrLessGamesTests
     {
         /// <summary>Opens the game and taps each cell as often as its digit in taps says, row by row ('.' none).</summary>
         static Device Play(string game, string taps, Device phone = null)

@@ -6,8 +6,8 @@ using Xunit;
 
 namespace RenteTo.Tests
 {
-    /// <summary>The games Abc to CarpentersWall (issue 7): each plays its puzzle to a win, then the rules their pages check.</summary>
-    public class Issue7GamesTests
+    /// <summary>The games Abc to CarpentersWall: each plays its puzzle to a win, then the rules their pages check.</summary>
+    public class AbcToCarpentersWallGamesTests
     {
         /// <summary>
         /// Enters a row-major solution on the inner cells, from grid cell (offset, offset), but the

@@ -5,11 +5,11 @@ using Xunit;
 namespace RenteTo.Tests
 {
     /// <summary>
-    /// The games of issue 8, CastleBailey to Kakuro. A board is written as its tiles' solution
+    /// The games CastleBailey to Kakuro. A board is written as its tiles' solution
     /// characters in tile index order ('.' or '-' where nothing is entered), with the taps that
     /// enter each character: "X2" takes two taps for an X, and no map a digit's value in taps.
     /// </summary>
-    public class Issue8GamesTests
+    public class CastleBaileyToKakuroGamesTests
     {
         const string Futoshiki = "2.4.1.3.......1.3.2.4.......3.2.4.1.......4.1.3.2";
         const string Kakuro = "-----123-241-896";

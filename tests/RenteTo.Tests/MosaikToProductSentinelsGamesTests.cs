@@ -6,8 +6,8 @@ using Xunit;
 
 namespace RenteTo.Tests
 {
-    /// <summary>Mosaik to ProductSentinels (issue 10): each plays its puzzle to a win; then the rules their pages check.</summary>
-    public class Issue10GamesTests
+    /// <summary>The games Mosaik to ProductSentinels: each plays its puzzle to a win; then the rules their pages check.</summary>
+    public class MosaikToProductSentinelsGamesTests
     {
         /// <summary>Taps each cell from its first item: a digit a cell, row by row; frame: the clue rows around the board.</summary>
         static void Enter(Device phone, string taps, int frame = 0)

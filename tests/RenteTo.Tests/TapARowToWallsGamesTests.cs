@@ -2,7 +2,8 @@ using Xunit;
 
 namespace RenteTo.Tests
 {
-    public class Issue12GamesTests
+    /// <summary>The games TapARow to Walls: each plays its puzzle to a win, then the rules their pages check.</summary>
+    public class TapARowToWallsGamesTests
     {
         /// <summary>Taps each cell of the board, row by row, as often as its hex digit in taps says.</summary>
         static void Enter(Phone.Device phone, int columns, string taps, int last = -1)

@@ -6,7 +6,7 @@ using Xunit;
 namespace RenteTo.Tests
 {
     /// <summary>The games ProofOfQuilt to Sumscrapers: each plays its puzzle to a win, then the rules their pages check.</summary>
-    public class Issue11GamesTests
+    public class ProofOfQuiltToSumscrapersGamesTests
     {
         /// <summary>Taps each cell of the square board, row by row, as often as its digit says; offset is where the board starts on the grid (1 under a ring of clues).</summary>
         static Device Enter(Device phone, string taps, int offset = 0)

@@ -3,8 +3,8 @@ using Xunit;
 
 namespace RenteTo.Tests
 {
-    /// <summary>Issue 14: the line-path games, played by drags across the board (and holds in Yalooniq).</summary>
-    public class Issue14GamesTests
+    /// <summary>The line-path games, played by drags across the board (and holds in Yalooniq).</summary>
+    public class LinePathGamesTests
     {
         const string MasyuSolution = "0C5590AC530AA000AA0006300";
         const string NumberLinkSolution = "8C949AA6532A451C3C5965343";

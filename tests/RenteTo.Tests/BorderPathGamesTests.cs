@@ -7,7 +7,7 @@ using Xunit;
 namespace RenteTo.Tests
 {
     /// <summary>The border-path games: a tap near a side of a cell draws or removes the line there.</summary>
-    public class Issue13GamesTests
+    public class BorderPathGamesTests
     {
         static readonly TileSide[] Sides = { TileSide.Left, TileSide.Top, TileSide.Right, TileSide.Bottom };
 
