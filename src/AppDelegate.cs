@@ -25,7 +25,7 @@ namespace RenteTo
 
         public static bool InvertTapOrder { get; set; }
         public static bool SoundOnTap { get; set; } = true;
-        public static bool LightTheme { get; set; }
+        public static bool LightTheme { get; set; } = true;
         public static bool RemoveAdsPurchased { get; set; }
         public static bool HedgehogRulesIntroShown { get; set; }
 
@@ -40,7 +40,7 @@ namespace RenteTo
             var settings = GetSharedPreferences(SettingsName, FileCreationMode.Private);
             InvertTapOrder = settings.GetBoolean(nameof(InvertTapOrder), false);
             SoundOnTap = settings.GetBoolean(nameof(SoundOnTap), true);
-            LightTheme = settings.GetBoolean(nameof(LightTheme), false);
+            LightTheme = settings.GetBoolean(nameof(LightTheme), true);
             HedgehogRulesIntroShown = settings.GetBoolean(nameof(HedgehogRulesIntroShown), false);
             // The purchase is saved but not read back: only the billing client reports it.
             RemoveAdsPurchased = false;

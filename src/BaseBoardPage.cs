@@ -138,6 +138,8 @@ namespace RenteTo
             {
                 Undo(true);
                 UndoFired?.Invoke(this, EventArgs.Empty);
+                // The board may be unsolved, or solved again.
+                CheckWinning();
             });
             AddButton(buttons, "Restart", Restart);
             AddButton(buttons, "Check", () =>
@@ -180,7 +182,7 @@ namespace RenteTo
             gamePuzzle = GamePuzzle.Load(this, gameType)[SelectedLevel];
             puzzleDetails = gamePuzzle.Details;
             boardSize = gamePuzzle.BoardSize;
-            TopLabel.Text = Title + " " + gamePuzzle.Number;
+            TopLabel.Text = gameType + " " + gamePuzzle.Number;
             tiles.Clear();
             puzzleStatus.Clear();
             SetupBoard();

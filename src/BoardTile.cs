@@ -353,25 +353,33 @@ namespace RenteTo
                     break;
                 case BoardTileContentType.Image:
                 case BoardTileContentType.EmptySure:
-                    if (content.Image == null && content.ImageKey != null)
-                        content.Image = ImageHelper.LoadImage(Context, content.ImageKey);
-                    if (content.Image is BitmapDrawable image)
-                    {
-                        float zoom = content.ImageZoom;
-                        using (var paint = new Paint { Alpha = (int)(255 * content.Opacity) })
-                            canvas.DrawBitmap(image.Bitmap, null, new RectF(left + w * (1 - zoom) / 2, top + h * (1 - zoom) / 2, left + w * (1 + zoom) / 2, top + h * (1 + zoom) / 2), paint);
-                    }
+                    DrawImage(canvas, content, left, top, w, h);
                     break;
                 case BoardTileContentType.Note:
                     DrawNote(canvas, content.Text, colour);
                     break;
                 case BoardTileContentType.TextFixed:
                 case BoardTileContentType.TextEditable:
+                    // A text item's picture (Hedgehog's fruit) lies under the text.
+                    DrawImage(canvas, content, left, top, w, h);
                     if (asNotation)
                         DrawText(canvas, content.Text, left + w / 2, top + h, h, colour, content.Opacity);
                     else
                         DrawTextBlock(canvas, content);
                     break;
+            }
+        }
+
+        /// <summary>Draws the item's picture, zoomed by its ImageZoom, in the w by h box at left, top; nothing if it has none.</summary>
+        void DrawImage(Canvas canvas, BoardTileContent content, float left, float top, float w, float h)
+        {
+            if (content.Image == null && content.ImageKey != null)
+                content.Image = ImageHelper.LoadImage(Context, content.ImageKey);
+            if (content.Image is BitmapDrawable image)
+            {
+                float zoom = content.ImageZoom;
+                using (var paint = new Paint { Alpha = (int)(255 * content.Opacity) })
+                    canvas.DrawBitmap(image.Bitmap, null, new RectF(left + w * (1 - zoom) / 2, top + h * (1 - zoom) / 2, left + w * (1 + zoom) / 2, top + h * (1 + zoom) / 2), paint);
             }
         }
 

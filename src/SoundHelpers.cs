@@ -5,7 +5,16 @@ namespace RenteTo
 {
     public static class SoundHelpers
     {
-        public static void PlaySound(SoundType sound) =>
-            MediaPlayer.Create(Application.Context, Android.Net.Uri.Parse("file:///android_asset/Sounds/" + sound + ".mp3"))?.Start();
+        /// <summary>Plays Assets/Sounds/&lt;sound&gt;.mp3 through the asset's file descriptor, as a MediaPlayer reads an app's asset.</summary>
+        public static void PlaySound(SoundType sound)
+        {
+            using (var asset = Application.Context.Assets.OpenFd("Sounds/" + sound + ".mp3"))
+            {
+                var player = new MediaPlayer();
+                player.SetDataSource(asset);
+                player.Prepare();
+                player.Start();
+            }
+        }
     }
 }

@@ -286,6 +286,19 @@ namespace Android.Content.Res
     {
         public Stream Open(string fileName) => File.OpenRead(Path.Combine(Host.AssetsDir, fileName));
 
+        /// <summary>An asset's descriptor, for a player to read; a missing asset throws, as on a device.</summary>
+        public AssetFileDescriptor OpenFd(string fileName)
+        {
+            if (!File.Exists(Path.Combine(Host.AssetsDir, fileName)))
+                throw new FileNotFoundException(fileName);
+            return new AssetFileDescriptor { FileName = fileName };
+        }
+    }
+
+    public sealed class AssetFileDescriptor : Java.Lang.Object
+    {
+        internal string FileName { get; set; }
+
         public string[] List(string path)
         {
             var dir = Path.Combine(Host.AssetsDir, path);

@@ -1,19 +1,19 @@
-// Stand-in for Android.Media: a player only reports the sound it was asked to play.
-using Android.Content;
+// Stand-in for Android.Media: a player only reports the asset it was given to play.
+using Android.Content.Res;
 using Android.Runtime;
 
 namespace Android.Media
 {
     public class MediaPlayer : Java.Lang.Object
     {
-        Android.Net.Uri uri;
+        string source;
 
-        public static MediaPlayer Create(Context context, Android.Net.Uri uri) => new MediaPlayer { uri = uri };
+        public void SetDataSource(AssetFileDescriptor afd) => source = afd.FileName;
 
-        public void Start() => Host.Report("sound: " + uri);
-
-        public void Release()
+        public void Prepare()
         {
         }
+
+        public void Start() => Host.Report("sound: " + source);
     }
 }

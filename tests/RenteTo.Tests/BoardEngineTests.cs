@@ -34,6 +34,27 @@ namespace RenteTo.Tests
         }
 
         [Fact]
+        public void APageWithoutALabelOfItsOwnIsTitledWithItsGamesName()
+        {
+            var phone = TestPhone.OpenGame("BalancedTapas");
+
+            Assert.Equal("BalancedTapas 1", phone.Find<CustomTextView>().Text);
+        }
+
+        [Fact]
+        public void AfterAnUndoTheSameMoveWinsAgain()
+        {
+            var phone = TestPhone.OpenGame("Tents");
+            foreach (var (row, column) in new[] { (0, 1), (2, 0), (2, 3), (4, 1) })
+                phone.TapTile(row, column, 2);
+            phone.TapButton("Undo");
+
+            phone.TapTile(4, 1);
+
+            Assert.Equal(2, phone.Log.Count(line => line == "toast: Puzzle solved !"));
+        }
+
+        [Fact]
         public void CheckCorrectsTheFirstWrongTileOfAWrongBoard()
         {
             var phone = TestPhone.OpenGame("Hitori");
