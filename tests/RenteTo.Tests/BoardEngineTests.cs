@@ -5,14 +5,14 @@ namespace RenteTo.Tests
 {
     public class BoardEngineTests
     {
-        // Hitori's puzzle: the shaded cells are (0,1), (1,3), (2,0), (3,2) and (4,4); one tap shades.
-        static readonly (int Row, int Column)[] HitoriShaded = { (0, 1), (1, 3), (2, 0), (3, 2), (4, 4) };
+        // Hitori's puzzle: the shaded cells are (0,1), (1,4), (2,3), (3,1), (4,2) and (4,4); one tap shades.
+        static readonly (int Row, int Column)[] HitoriShaded = { (0, 1), (1, 4), (2, 3), (3, 1), (4, 2), (4, 4) };
 
         [Fact]
         public void HitoriPlaysToAWin()
         {
             var phone = TestPhone.OpenGame("Hitori");
-            foreach (var (row, column) in HitoriShaded.Take(4))
+            foreach (var (row, column) in HitoriShaded.Take(5))
                 phone.TapTile(row, column);
             Assert.False(phone.Solved());
 
