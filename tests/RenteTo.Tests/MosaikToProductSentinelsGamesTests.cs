@@ -23,7 +23,7 @@ namespace RenteTo.Tests
         [InlineData("Mosaik", "1111011110100001000010000", 0)]
         [InlineData("Nooks", "2220200000020202000222222", 0)]
         [InlineData("NoughtsAndCrosses", "2340300200130204", 0)]
-        [InlineData("NumberCrossing", "2304042030524203", 1)]
+        [InlineData("NumberCrossing", "2304042030504203", 1)]
         [InlineData("Nurikabe", "2220202202202200", 0)]
         [InlineData("OddsAreEven", "0034342121434312", 0)]
         [InlineData("Orchards", "0002220000202200000002200", 0)]
@@ -148,7 +148,7 @@ namespace RenteTo.Tests
         public void NumberCrossingRefusesADigitWhereTheLineStaysEmpty()
         {
             var phone = TestPhone.OpenGame("NumberCrossing");
-            Enter(phone, "2304042030524223", 1);
+            Enter(phone, "2304042030504223", 1);
             Assert.False(phone.Solved());
             phone.TapButton("Check");
             Assert.Equal(BoardTileContentType.EmptySure, phone.Tile(4, 3).CurrentContentType);
