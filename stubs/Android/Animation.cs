@@ -50,8 +50,6 @@ namespace Android.Animation
         public float AnimatedFraction { get; private set; }
         internal float CurrentValue { get; private set; }
 
-        public static ValueAnimator OfFloat(params float[] values) => new ValueAnimator { values = values };
-
         public void SetFloatValues(params float[] values) => this.values = values;
 
         public virtual ValueAnimator SetDuration(long value)

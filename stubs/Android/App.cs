@@ -16,14 +16,11 @@ namespace Android.App
         public string Label { get; set; }
         public bool MainLauncher { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; } = ScreenOrientation.Unspecified;
-        public string Theme { get; set; }
-        public string Icon { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class ApplicationAttribute : Attribute
     {
-        public string Label { get; set; }
     }
 
     public class Application : ContextWrapper
@@ -183,16 +180,6 @@ namespace Android.App
                 dialog.Buttons.Add((text, -1, handler));
                 return this;
             }
-
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
-            {
-                dialog.Buttons.Add((text, -2, handler));
-                return this;
-            }
-
-            public Builder SetCancelable(bool cancelable) => this;
-
-            public AlertDialog Create() => dialog;
 
             public AlertDialog Show()
             {

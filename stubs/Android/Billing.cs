@@ -16,13 +16,6 @@ namespace Android.BillingClient.Api
     {
         Ok = 0,
         UserCancelled = 1,
-        ServiceUnavailable = 2,
-        BillingUnavailable = 3,
-        ItemUnavailable = 4,
-        DeveloperError = 5,
-        Error = 6,
-        ItemAlreadyOwned = 7,
-        ItemNotOwned = 8,
     }
 
     public sealed class BillingResult : Java.Lang.Object

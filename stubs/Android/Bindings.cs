@@ -26,17 +26,7 @@ namespace ObraVel
     internal static class NamespaceMarker { }
 }
 
-namespace Android.Gms.Ads
-{
-    internal static class NamespaceMarker { }
-}
-
 namespace Android.Gms.Ads.Interstitial
-{
-    internal static class NamespaceMarker { }
-}
-
-namespace Android.Gms.Games
 {
     internal static class NamespaceMarker { }
 }

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Android.App;
 using Android.Content.PM;
 using Android.Content.Res;
 using Android.OS;
@@ -23,8 +22,6 @@ namespace Android.Content
     {
         public abstract Resources Resources { get; }
         public abstract AssetManager Assets { get; }
-        public abstract Context ApplicationContext { get; }
-        public abstract string PackageName { get; }
         public abstract PackageManager PackageManager { get; }
         public abstract ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode);
         public abstract void StartActivity(Intent intent);
@@ -38,8 +35,6 @@ namespace Android.Content
 
         public override Resources Resources => resources;
         public override AssetManager Assets => assets;
-        public override Context ApplicationContext => Application.Context ?? this;
-        public override string PackageName => Host.PackageName;
         public override PackageManager PackageManager => packageManager;
 
         public override ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);
@@ -54,22 +49,12 @@ namespace Android.Content
     public class Intent : Java.Lang.Object
     {
         public const string ActionView = "android.intent.action.VIEW";
-        public const string ActionMain = "android.intent.action.MAIN";
 
         Bundle extras;
-
-        public Intent()
-        {
-        }
 
         public Intent(Context packageContext, Type type)
         {
             Component = type;
-        }
-
-        public Intent(string action)
-        {
-            Action = action;
         }
 
         public Intent(string action, Android.Net.Uri uri)
@@ -120,11 +105,7 @@ namespace Android.Content
 
     public interface ISharedPreferences
     {
-        bool Contains(string key);
         bool GetBoolean(string key, bool defValue);
-        int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
-        float GetFloat(string key, float defValue);
         string GetString(string key, string defValue);
         ISharedPreferencesEditor Edit();
     }
@@ -132,14 +113,8 @@ namespace Android.Content
     public interface ISharedPreferencesEditor
     {
         ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor Remove(string key);
-        ISharedPreferencesEditor Clear();
         bool Commit();
-        void Apply();
     }
 
     /// <summary>
@@ -182,11 +157,7 @@ namespace Android.Content
 
         T Value<T>(string key, T defValue) => values.TryGetValue(key, out var v) && v is T t ? t : defValue;
 
-        public bool Contains(string key) => values.ContainsKey(key);
         public bool GetBoolean(string key, bool defValue) => Value(key, defValue);
-        public int GetInt(string key, int defValue) => Value(key, defValue);
-        public long GetLong(string key, long defValue) => Value(key, defValue);
-        public float GetFloat(string key, float defValue) => Value(key, defValue);
         public string GetString(string key, string defValue) => Value(key, defValue);
         public ISharedPreferencesEditor Edit() => new Editor(this);
 
@@ -194,7 +165,6 @@ namespace Android.Content
         {
             readonly SharedPreferences owner;
             readonly Dictionary<string, object> changes = new Dictionary<string, object>();
-            bool clear;
 
             public Editor(SharedPreferences owner)
             {
@@ -208,22 +178,12 @@ namespace Android.Content
             }
 
             public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-            public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
-            public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
-            public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
-            public ISharedPreferencesEditor Remove(string key) => Put(key, null);
-
-            public ISharedPreferencesEditor Clear()
-            {
-                clear = true;
-                return this;
-            }
 
             public bool Commit()
             {
                 var stored = SharedPreferences.Get(Path.GetFileNameWithoutExtension(owner.file)) as SharedPreferences;
-                var values = clear ? new Dictionary<string, object>() : stored.values;
+                var values = stored.values;
                 foreach (var change in changes)
                 {
                     if (change.Value == null)
@@ -241,8 +201,6 @@ namespace Android.Content
                     owner.values[v.Key] = v.Value;
                 return true;
             }
-
-            public void Apply() => Commit();
         }
     }
 }
@@ -254,18 +212,13 @@ namespace Android.Content.PM
         Unspecified = -1,
         Landscape = 0,
         Portrait = 1,
-        User = 2,
-        Behind = 3,
         Sensor = 4,
-        Nosensor = 5,
         NoSensor = 5,
         SensorLandscape = 6,
         SensorPortrait = 7,
         ReverseLandscape = 8,
-        ReversePortrait = 9,
         FullSensor = 10,
         UserLandscape = 11,
-        UserPortrait = 12,
     }
 
     public class PackageManager : Java.Lang.Object
@@ -298,14 +251,6 @@ namespace Android.Content.Res
     public sealed class AssetFileDescriptor : Java.Lang.Object
     {
         internal string FileName { get; set; }
-
-        public string[] List(string path)
-        {
-            var dir = Path.Combine(Host.AssetsDir, path);
-            if (!Directory.Exists(dir))
-                return new string[0];
-            return Directory.EnumerateFileSystemEntries(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
-        }
     }
 }
 
@@ -336,6 +281,5 @@ namespace Android.Util
         public int WidthPixels;
         public int HeightPixels;
         public float Density;
-        public float ScaledDensity => Density;
     }
 }

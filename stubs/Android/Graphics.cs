@@ -60,8 +60,6 @@ namespace Android.Graphics
     {
         Normal = 0,
         Bold = 1,
-        Italic = 2,
-        BoldItalic = 3,
     }
 
     public class Typeface : Java.Lang.Object
@@ -76,9 +74,6 @@ namespace Android.Graphics
 
         public TypefaceStyle Style { get; }
 
-        public static Typeface Default { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
-        public static Typeface DefaultBold { get; } = new Typeface("sans-serif", TypefaceStyle.Bold);
-
         public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(familyName ?? "sans-serif", style);
         public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(family?.name ?? "sans-serif", style);
 
@@ -91,14 +86,11 @@ namespace Android.Graphics
         {
             Fill,
             Stroke,
-            FillAndStroke,
         }
 
         public enum Align
         {
-            Left,
             Center,
-            Right,
         }
 
         Style style = Style.Fill;
@@ -119,15 +111,8 @@ namespace Android.Graphics
         public float TextSize { get; set; } = 12f;
         public Align TextAlign { get; set; }
         public bool AntiAlias { get; set; }
-        public Typeface Typeface { get; private set; }
 
         public void SetStyle(Style value) => style = value;
-
-        public void SetTypeface(Typeface typeface) => Typeface = typeface;
-
-        /// <summary>Width of the text: no fonts here, so an average glyph of 0.55 of the text size.</summary>
-        public float MeasureText(string text) => (text ?? "").Length * TextSize * 0.55f;
-
         public override string ToString()
         {
             var s = style == Style.Fill ? "fill " + Color : style.ToString().ToLowerInvariant() + " " + Color + " w" + Canvas.F(StrokeWidth);
@@ -142,7 +127,6 @@ namespace Android.Graphics
         public void MoveTo(float x, float y) => steps.Add("M" + Canvas.F(x) + "," + Canvas.F(y));
         public void LineTo(float x, float y) => steps.Add("L" + Canvas.F(x) + "," + Canvas.F(y));
         public void Close() => steps.Add("Z");
-        public void Reset() => steps.Clear();
 
         public override string ToString() => string.Join(" ", steps);
     }
@@ -201,15 +185,6 @@ namespace Android.Graphics
 
     public class Rect : Java.Lang.Object
     {
-        public int Left, Top, Right, Bottom;
-
-        public Rect(int left, int top, int right, int bottom)
-        {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
-        }
     }
 
     public class RectF : Java.Lang.Object
@@ -225,7 +200,6 @@ namespace Android.Graphics
         }
 
         public float Width() => Right - Left;
-        public float Height() => Bottom - Top;
 
         public override string ToString() => $"{Canvas.F(Left)},{Canvas.F(Top)},{Canvas.F(Right)},{Canvas.F(Bottom)}";
     }
@@ -275,7 +249,6 @@ namespace Android.Graphics
         public void DrawRect(RectF rect, Paint paint) => Calls.Add($"rect {rect} {paint}");
         public void DrawRect(float left, float top, float right, float bottom, Paint paint) => DrawRect(new RectF(left, top, right, bottom), paint);
         public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) => Calls.Add($"roundrect {rect} r{F(rx)} {paint}");
-        public void DrawOval(RectF oval, Paint paint) => Calls.Add($"oval {oval} {paint}");
         public void DrawCircle(float cx, float cy, float radius, Paint paint) => Calls.Add($"circle {F(cx)},{F(cy)} r{F(radius)} {paint}");
         public void DrawPath(Path path, Paint paint) => Calls.Add($"path {path} {paint}");
         public void DrawText(string text, float x, float y, Paint paint) => Calls.Add($"text \"{text}\" {F(x)},{F(y)} size {F(paint.TextSize)} {paint}");
@@ -302,30 +275,11 @@ namespace Android.Graphics.Drawables
         public override string ToString() => Bitmap?.ToString() ?? "empty";
     }
 
-    public class ColorDrawable : Drawable
-    {
-        public ColorDrawable(Color color)
-        {
-            Color = color;
-        }
-
-        public Color Color { get; }
-
-        public override string ToString() => Color.ToString();
-    }
-
     public class GradientDrawable : Drawable
     {
         public enum Orientation
         {
-            TopBottom,
-            TrBl,
             RightLeft,
-            BrTl,
-            BottomTop,
-            BlTr,
-            LeftRight,
-            TlBr,
         }
 
         readonly int[] colors;

@@ -10,9 +10,6 @@ namespace Android.Runtime
 {
     public enum JniHandleOwnership
     {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2,
     }
 
     internal static class Host
@@ -33,7 +30,6 @@ namespace Android.Runtime
         internal static string DataDir = ".";
         internal static string AssetsDir = "Assets";
         internal static string ResourcesDir = "Resources";
-        internal static string PackageName;
 
         /// <summary>One line for each toast, dialog, sound and intent that leaves the app.</summary>
         internal static Action<string> Report = line => { };

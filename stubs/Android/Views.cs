@@ -22,15 +22,8 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0,
-        CenterHorizontal = 1,
-        Left = 3,
-        Right = 5,
         CenterVertical = 16,
-        Top = 48,
-        Bottom = 80,
         Center = 17,
-        Start = 8388611,
         End = 8388613,
     }
 
@@ -43,19 +36,12 @@ namespace Android.Views
 
     public enum TextAlignment
     {
-        Inherit = 0,
-        Gravity = 1,
         TextStart = 2,
-        TextEnd = 3,
-        Center = 4,
-        ViewStart = 5,
         ViewEnd = 6,
     }
 
     public enum DescendantFocusability
     {
-        BeforeDescendants = 131072,
-        AfterDescendants = 262144,
         BlockDescendants = 393216,
     }
 
@@ -66,18 +52,13 @@ namespace Android.Views
         Up = 1,
         Move = 2,
         Cancel = 3,
-        Outside = 4,
         PointerDown = 5,
         PointerUp = 6,
-        Mask = 255,
-        PointerIndexMask = 65280,
     }
 
     public interface IViewParent
     {
         IViewParent Parent { get; }
-
-        void RequestDisallowInterceptTouchEvent(bool disallowIntercept);
     }
 
     public sealed class MotionEvent : Java.Lang.Object
@@ -95,7 +76,6 @@ namespace Android.Views
             EventTime = eventTime;
         }
 
-        public MotionEventActions Action => ActionMasked | (MotionEventActions)(ActionIndex << 8);
         public MotionEventActions ActionMasked { get; }
         public int ActionIndex { get; }
         public int PointerCount => xs.Length;
@@ -164,7 +144,6 @@ namespace Android.Views
 
         public int Left { get; private set; }
         public int Top { get; private set; }
-        public int Right => Left + Width;
         public int Bottom => Top + Height;
         public int Width { get; private set; }
         public int Height { get; private set; }
@@ -226,8 +205,6 @@ namespace Android.Views
 
         public void SetMinimumHeight(int minHeight) => MinimumHeight = minHeight;
 
-        public void SetMinimumWidth(int minWidth) => MinimumWidth = minWidth;
-
         public void SetPadding(int left, int top, int right, int bottom)
         {
             PaddingLeft = left;
@@ -240,18 +217,8 @@ namespace Android.Views
         {
         }
 
-        public void PostInvalidate()
-        {
-        }
-
         public void RequestLayout()
         {
-        }
-
-        public bool Post(Action action)
-        {
-            Host.Post(action, 0);
-            return true;
         }
 
         public bool PostDelayed(Action action, long delayMillis)
@@ -259,13 +226,6 @@ namespace Android.Views
             Host.Post(action, delayMillis);
             return true;
         }
-
-        public bool RemoveCallbacks(Action action)
-        {
-            Host.Remove(action);
-            return true;
-        }
-
         public void BringToFront() => (Parent as ViewGroup)?.BringChildToFront(this);
 
         public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
@@ -290,8 +250,6 @@ namespace Android.Views
         public View FindViewWithTag(object tag) => FindView(v => Equals(v.Tag, tag));
 
         public View FindViewById(int id) => FindView(v => v.Id == id);
-
-        public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
 
         internal virtual View FindView(Func<View, bool> match) => match(this) ? this : null;
 
@@ -418,19 +376,11 @@ namespace Android.Views
             RequestLayout();
         }
 
-        public virtual void AddView(View child, LayoutParams layoutParams)
-        {
-            child.LayoutParameters = layoutParams;
-            AddView(child);
-        }
-
         public virtual void RemoveView(View view)
         {
             if (children.Remove(view))
                 view.Parent = null;
         }
-
-        public virtual void RemoveViewAt(int index) => RemoveView(children[index]);
 
         public virtual void RemoveAllViews()
         {
@@ -512,7 +462,6 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public int Width;
@@ -551,8 +500,6 @@ namespace Android.Views
         readonly View view;
         readonly List<(string Property, float To)> targets = new List<(string, float)>();
         long duration = 300;
-        long delay;
-        Action endAction;
 
         internal ViewPropertyAnimator(View view)
         {
@@ -561,26 +508,10 @@ namespace Android.Views
         }
 
         public ViewPropertyAnimator Alpha(float value) => Add("alpha", value);
-        public ViewPropertyAnimator ScaleX(float value) => Add("scaleX", value);
-        public ViewPropertyAnimator ScaleY(float value) => Add("scaleY", value);
-        public ViewPropertyAnimator TranslationX(float value) => Add("translationX", value);
-        public ViewPropertyAnimator TranslationY(float value) => Add("translationY", value);
 
         public ViewPropertyAnimator SetDuration(long value)
         {
             duration = value;
-            return this;
-        }
-
-        public ViewPropertyAnimator SetStartDelay(long value)
-        {
-            delay = value;
-            return this;
-        }
-
-        public ViewPropertyAnimator WithEndAction(Action action)
-        {
-            endAction = action;
             return this;
         }
 
@@ -596,11 +527,8 @@ namespace Android.Views
             {
                 var animator = ObjectAnimator.OfFloat(view, target.Property, target.To);
                 animator.SetDuration(duration);
-                animator.StartDelay = delay;
                 animator.Start();
             }
-            if (endAction != null)
-                Host.Post(endAction, delay + duration);
         }
     }
 

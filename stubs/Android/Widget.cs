@@ -21,7 +21,6 @@ namespace Android.Widget
 
     public enum ToastLength
     {
-        Short = 0,
         Long = 1,
     }
 
@@ -385,8 +384,6 @@ namespace Android.Widget
 
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
 
-        public void SetSingleLine(bool singleLine) => MaxLines = singleLine ? 1 : int.MaxValue;
-
         public void SetShadowLayer(float radius, float dx, float dy, Color color)
         {
         }
@@ -459,14 +456,7 @@ namespace Android.Widget
     {
         public enum ScaleType
         {
-            Matrix,
-            FitXy,
-            FitStart,
             FitCenter,
-            FitEnd,
-            Center,
-            CenterCrop,
-            CenterInside,
         }
 
         public ImageView(Context context) : base(context)
@@ -477,8 +467,6 @@ namespace Android.Widget
         internal ScaleType Scale { get; private set; } = ScaleType.FitCenter;
 
         public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
-
-        public void SetImageBitmap(Bitmap bitmap) => Drawable = new BitmapDrawable(null, bitmap);
 
         public void SetScaleType(ScaleType scaleType) => Scale = scaleType;
 

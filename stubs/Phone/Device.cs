@@ -44,7 +44,6 @@ namespace Phone
             Host.ResourcesDir = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
             var manifest = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root;
             System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
-            Host.PackageName = (string)manifest.Attribute("package");
             applicationLabel = (string)manifest.Element("application")?.Attribute(android + "label");
             Host.Report = line => Log.Add(line);
             Host.StartActivity = (context, intent) =>
@@ -205,14 +204,6 @@ namespace Phone
 
         public T Find<T>(Func<T, bool> match = null) where T : View =>
             Views().OfType<T>().FirstOrDefault(v => match == null || match(v)) ?? throw new ArgumentException("No " + typeof(T).Name + " found");
-
-        public string PathOf(View view)
-        {
-            var parts = new List<int>();
-            for (var v = view; v.Parent is ViewGroup parent; v = parent)
-                parts.Insert(0, parent.IndexOfChild(v));
-            return string.Join("/", new[] { 0 }.Concat(parts));
-        }
 
         static List<View> ChainTo(View view)
         {
