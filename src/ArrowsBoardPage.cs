@@ -222,9 +222,8 @@ namespace RenteTo
                 BoardTile tile = tiles[i];
 
                 TileSide tileSide = (TileSide)(int)tile.Tag;
-                // An empty tile gives content index -1, so the lookup would read outside
-                // arrowIndexes for any side but Left.
-                int imageNumber = GetArrowImageIndexes(tileSide, tile.ContentIndex - 1);
+                // Content 1 to 3 are the side's arrows; an empty or noted tile gives 0, no arrow.
+                int imageNumber = tile.ContentIndex > 0 && tile.ContentIndex < 4 ? GetArrowImageIndexes(tileSide, tile.ContentIndex - 1) : 0;
 
                 solutionString += imageNumber.ToString();
             }

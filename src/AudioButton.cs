@@ -156,7 +156,9 @@ namespace RenteTo
             {
                 case ItemViewType.Text:
                     // A "text::image" line keeps only the part before "::" as text and stores the
-                    // part after it as QuickImage, e.g. "Swap rows::Rules_swap.png".
+                    // part after it as QuickImage, e.g. "Swap rows::Rules_swap.png"; a line
+                    // without one leaves a recycled cell no image.
+                    ((RulesPageTextCell)convertView).QuickImage = null;
                     if (line.Contains(doubleColon[0]))
                     {
                         string[] splitString = line.Split(doubleColon, StringSplitOptions.None);
@@ -168,6 +170,7 @@ namespace RenteTo
                     // Drops the bullet character and the character that follows it, so "• Fill"
                     // shows as "Fill"; a one-character bullet line would throw here.
                     line = line.Substring(2);
+                    ((RulesPageTextCell)convertView).QuickImage = null;
                     if (line.Contains(doubleColon[0]))
                     {
                         string[] splitString = line.Split(doubleColon, StringSplitOptions.None);

@@ -223,8 +223,10 @@ namespace RenteTo
 				{
 					Island island = this.CreateIsland (i);
 					// Islands take four solution characters each, in the row-major order they
-					// appear in the setup, so the solution string must be 4 × island count long.
-					island.SolutionString = solutionString.Substring(this.islands.Count * 4, 4);
+					// appear in the setup, so the solution string must be 4 × island count long,
+					// or empty for a puzzle without a solution.
+					if (solutionString.Length > 0)
+						island.SolutionString = solutionString.Substring(this.islands.Count * 4, 4);
 					this.islands.Add (island);
 
 					// Tag holds the island's position in islands; LinkIsland and history restore

@@ -79,8 +79,8 @@ namespace RenteTo
 		{
 			for (int i = 0; i < boardSize * boardSize; i++)
 			{
-				// Only '.' setup cells are compared; 'X' setup cells are never checked.
-				if (initialSetup [i] == '.')
+				// Every open cell is compared, '.' and 'X' alike.
+				if (initialSetup [i] == '.' || initialSetup [i] == 'X')
 				{
 					BoardTile tile = tiles [i];
 					// Any non-image state, including notes, counts as no light and must match '.'

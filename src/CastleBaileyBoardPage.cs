@@ -130,13 +130,14 @@ namespace RenteTo
 		}
 
 		/// <summary>
-		/// The string is built by joining each tile's fixed text value in index order.
+		/// One character a tile in index order, as the solution has them: 'X' for a wall, '.' for
+		/// any other mark.
 		/// </summary>
 		protected override string GetSolutionString ()
 		{
 			string s = "";
 			for (int i=0; i<tiles.Count; i++)
-				s += tiles[i].GetCurrentFixedTextValue();
+				s += tiles[i].CurrentContentType == BoardTileContentType.Image ? 'X' : '.';
 
 			return s;
 		}

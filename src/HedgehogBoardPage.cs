@@ -875,9 +875,10 @@ namespace RenteTo
                     rulesFile = "Rules/Hedgehog/Hedgehog_City.txt";
                     rulesSeenSettingsName = "Rules_Hedgehog_city";
                     break;
-                // EnchantedForest has no rules file or settings name here, so OpenRulesPage
-                // receives nulls.
+                // The Enchanted Forest's gardens and arrows are the Forest's.
                 case HedgehogGameType.EnchantedForest:
+                    rulesFile = "Rules/Hedgehog/Hedgehog_Forest.txt";
+                    rulesSeenSettingsName = "Rules_Hedgehog_enchantedforest";
                     break;
             }
 

@@ -48,7 +48,7 @@ namespace RenteTo
         protected RoundedImageButton inverseNotice;
         protected List<int> selectorHistory = new List<int>();
         protected abstract bool IsItOkToTap(BoardTile boardTile);
-        public static AutoAdvanceMode AutoAdvanceMode { get; set; }
+        public static AutoAdvanceMode AutoAdvanceMode { get; set; } = AutoAdvanceMode.Down;
         protected NumberPicker thePicker;
         protected CustomViewGroup pickerContainer;
         int lastNumberSelected;
@@ -146,14 +146,14 @@ namespace RenteTo
             layout.AddView(eraserButton);
 
             // Setup runs after SetupSelector because the auto modes change the spinner buttons and
-            // the highlights.
+            // the highlights. Manual stays manual.
             if (AutoAdvanceMode == AutoAdvanceMode.Up)
             {
                 SetupAutoUp(true, GetNumbersOnTheBoard());
             }
             else
             {
-                SetupAutoDown(true, GetNumbersOnTheBoard());
+                SetupAutoDown(AutoAdvanceMode == AutoAdvanceMode.Down, GetNumbersOnTheBoard());
             }
         }
 

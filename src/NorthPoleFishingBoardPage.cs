@@ -87,13 +87,12 @@ namespace RenteTo
 					int column = i % this.boardSize;
 
 					// Borders facing an ice cube are set in the reference mask, so they are added
-					// here because the player cannot mark them. Only one vertical and one
-					// horizontal neighbour are added, because of the else.
+					// here because the player cannot mark them, on every side that has one.
 					if (row > 0 && this.initialSetup[i - this.boardSize] == 'X')
 					{
 						userInt |= 0x0001 << 1;
 					}
-					else if (row < this.boardSize - 1 && this.initialSetup[i + this.boardSize] == 'X')
+					if (row < this.boardSize - 1 && this.initialSetup[i + this.boardSize] == 'X')
 					{
 						userInt |= 0x0001 << 3;
 					}
@@ -101,7 +100,7 @@ namespace RenteTo
 					{
 						userInt |= 0x0001 << 0;
 					}
-					else if (column < this.boardSize - 1 && this.initialSetup[i + 1] == 'X')
+					if (column < this.boardSize - 1 && this.initialSetup[i + 1] == 'X')
 					{
 						userInt |= 0x0001 << 2;
 					}

@@ -245,6 +245,10 @@ namespace RenteTo
                 if (newTileSide == TileSide.None)
                     break;
 
+                // Home is walked twice: first with no entry side, then when the road comes back
+                // into it, where its piece must lead on from the side the road comes in by.
+                loopClosed = originalTileType == 'H' && tileSide != TileSide.None;
+
                 int newIndex = -1;
                 switch (newTileSide)
                 {
@@ -278,10 +282,7 @@ namespace RenteTo
                     break;
 
                 index = newIndex;
-                // This is set on every step but is true only when the step lands on home, which
-                // also ends the loop condition below.
-                loopClosed = initialSetup[index] == 'H';
-            } while (initialSetup[index] != 'H');
+            } while (!loopClosed);
 
             if (loopClosed)
             {

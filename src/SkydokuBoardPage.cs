@@ -51,30 +51,28 @@ namespace RenteTo
             for (int column = 1; column < biggerSize - 1; column++)
             {
                 tile = CreateOuterBoardTile(skyscraperHints[index]);
-                // These calls pass column first and row second, while the inner loop passes row
-                // first, so the top and bottom clues land in the first and last columns.
-                AddTileToBoardGrid(tile, column, 0);
+                AddTileToBoardGrid(tile, 0, column);
                 index += 1;
             }
             // create bottom row outer tiles
             for (int column = 1; column < biggerSize - 1; column++)
             {
                 tile = CreateOuterBoardTile(skyscraperHints[index]);
-                AddTileToBoardGrid(tile, column, biggerSize - 1);
+                AddTileToBoardGrid(tile, biggerSize - 1, column);
                 index += 1;
             }
             // create left column outer tiles
             for (int row = 1; row < biggerSize - 1; row++)
             {
                 tile = CreateOuterBoardTile(skyscraperHints[index]);
-                AddTileToBoardGrid(tile, 0, row);
+                AddTileToBoardGrid(tile, row, 0);
                 index += 1;
             }
             // create right column outer tiles
             for (int row = 1; row < biggerSize - 1; row++)
             {
                 tile = CreateOuterBoardTile(skyscraperHints[index]);
-                AddTileToBoardGrid(tile, biggerSize - 1, row);
+                AddTileToBoardGrid(tile, row, biggerSize - 1);
                 index += 1;
             }
             // create inner tiles

@@ -14,14 +14,17 @@ namespace RenteTo {
 			solutionString = puzzleDetails [3];
 
             // Rows are split into 2-tile bricks labelled A, B, C and so on. Odd rows are offset by
-            // one, so they start with a single tile. For boardSize 4, row 0 is AABB and row 1 is
-            // CDDE.
+            // one, so they start with a single tile. For boardSize 4, row 0 is AABB, row 1 is
+            // CDDE and row 2 FFGG: a brick left open at a row's end closes there.
             char[] areasArray = new char[boardSize * boardSize];
             char startChar = 'A';
             int counter = 2;
 
             for (int i = 0; i < areasArray.Length; i++) {
                 if (i % boardSize == 0) {
+                    if (counter == 1) {
+                        startChar += (char) 1;
+                    }
                     // counter is 1 on odd rows, so the first brick there closes after one tile.
                     if ((i / boardSize) % 2 == 1) {
                         counter = 1;

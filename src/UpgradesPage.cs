@@ -106,7 +106,7 @@ namespace RenteTo
 		private const int trialIndex = 2;
 		private const int restoreIndex = 4;
 		private BillingSupport billingSupport;
-		private static LinearLayout layout;
+		private LinearLayout layout;
 
 		protected override void Dispose(bool disposing)
 		{

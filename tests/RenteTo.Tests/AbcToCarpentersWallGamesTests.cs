@@ -110,7 +110,32 @@ namespace RenteTo.Tests
             Assert.True(phone.Solved());
         }
 
+        [Fact]
+        public void BridgesWithoutASolutionIsPlayedButNeverSolved()
+        {
+            var phone = TestPhone.OpenPuzzle("Bridges", "1\t5\t.4.2.......6..3......2..1\t");
+            Assert.NotNull(phone.Find<CustomTextView>(t => t.Text == "Work in progress (no solution)"));
+            foreach (var (from, to, count) in BridgesSolution)
+                for (int i = 0; i < count; i++)
+                    DragBridge(phone, from, to);
+
+            Assert.Equal(9, BridgeLines(phone));
+            Assert.False(phone.Solved());
+        }
+
         // The rules the pages check.
+
+        [Fact]
+        public void BusySeasJudgesTheOpenCellsMarkedXToo()
+        {
+            // The first light stands on a cell the setup marks 'X'.
+            var phone = TestPhone.OpenPuzzle("BusySeas", "1\t5\tX3..2...0.......3........\tX.X........X.......X.X...");
+            Enter(phone, 5, "..X........X.......X.X...", ".X");
+            Assert.False(phone.Solved());
+
+            phone.TapTile(0, 0, 2);
+            Assert.True(phone.Solved());
+        }
 
         [Fact]
         public void AbstractPaintingTurnsTheWholeRegionOfATappedCellAndTakesItBackAsOne()

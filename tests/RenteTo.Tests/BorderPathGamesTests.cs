@@ -148,6 +148,16 @@ namespace RenteTo.Tests
         }
 
         [Fact]
+        public void IceCubesOnBothSidesOfACellAreBothItsWalls()
+        {
+            // (1,1) and (1,3) have ice above and below, (0,2) and (2,2) to the left and right.
+            const string masks = "40504B8A40704302";
+            var phone = TestPhone.OpenPuzzle("NorthPoleFishing", "1\t4\tOXOX.....X.X...O\t" + masks);
+            Moves(phone, 4, masks, "4F5F0A0A4F5F0202").ForEach(move => move());
+            Assert.True(phone.Solved());
+        }
+
+        [Fact]
         public void RestartKeepsWhatTheBoardStartedWith()
         {
             var phone = TestPhone.OpenGame("Loopy");

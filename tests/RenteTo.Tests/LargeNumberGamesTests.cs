@@ -52,7 +52,8 @@ namespace RenteTo.Tests
             if (level > 0)
             {
                 phone.Press("OK");
-                Assert.Equal("RulesActivity", phone.Top.GetType().Name);
+                // The variant's own rules; the Enchanted Forest (4) has the Forest's.
+                Assert.StartsWith("Rules/Hedgehog/Hedgehog_", phone.Top.Intent.Extras.GetString("RulesFile"));
                 phone.Back();
             }
             var record = Record("Hedgehog", level);
@@ -73,6 +74,25 @@ namespace RenteTo.Tests
             phone.Start("HedgehogBoardPage", city);
             Assert.DoesNotContain(phone.Log, line => line.StartsWith("dialog:"));
             Assert.Equal("HedgehogBoardPage", phone.Top.GetType().Name);
+        }
+
+        [Fact]
+        public void AutoAdvanceTurnedToManualStaysManualOnTheNextBoard()
+        {
+            var phone = TestPhone.OpenGame("Hidoku");
+            try
+            {
+                // The picker's down button, held, turns auto advance off.
+                phone.Hold(((Android.Views.ViewGroup)phone.Find<NumberPicker>().Parent).GetChildAt(2));
+                Assert.Equal(AutoAdvanceMode.Manual, LargeNumbersBaseBoardPage.AutoAdvanceMode);
+                phone.Back();
+                TestPhone.OpenGame("Hidoku", phone);
+                Assert.Equal(AutoAdvanceMode.Manual, LargeNumbersBaseBoardPage.AutoAdvanceMode);
+            }
+            finally
+            {
+                LargeNumbersBaseBoardPage.AutoAdvanceMode = AutoAdvanceMode.Down;
+            }
         }
 
         [Fact]

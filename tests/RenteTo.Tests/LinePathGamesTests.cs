@@ -1,3 +1,4 @@
+using System.Linq;
 using Phone;
 using Xunit;
 
@@ -81,6 +82,18 @@ namespace RenteTo.Tests
             phone.TapButton("Undo");
             Assert.Equal(TileSide.Bottom, Line(phone, 0, 1));
             Assert.Equal(TileSide.Right, Line(phone, 0, 2));
+        }
+
+        [Fact]
+        public void ADragOffTheBoardsSideDrawsNoLineOnTheOtherSide()
+        {
+            var phone = TestPhone.OpenGame("Masyu");
+            var board = phone.Find<MiddleBarView>();
+            phone.Layout();
+            float w = board.Width / 5f;
+            // From the last cell of the first row out past the right edge, then down a row.
+            phone.Drag(board, 4.5f * w, 0.2f * w, 5.9f * w, 1.8f * w);
+            Assert.All(phone.Views().OfType<LinePathBoardTile>(), t => Assert.Equal(TileSide.None, t.LinePathValues));
         }
 
         [Fact]

@@ -90,9 +90,19 @@ namespace RenteTo.Tests
         [InlineData("4141555553253662")]   // goes straight through a gas station
         [InlineData("4141532554153232")]   // turns at a shop
         [InlineData("4661310542053662")]   // meets a shop first and two gas stations in a row
+        [InlineData("3141532550053662")]   // home is └: the road leaves it to the right but comes back in from below
         public void ShopAndGasRoadThatBreaksARuleIsNotSolved(string taps)
         {
             Assert.False(Play("ShopAndGas", taps).Solved());
+        }
+
+        [Fact]
+        public void SkydokuCluesStandBesideTheRowsTheyCount()
+        {
+            var phone = TestPhone.OpenGame("Skydoku");
+            // A 4 left of the first row and right of the last: each row seen whole from there.
+            Assert.Equal("4", phone.Tile(1, 0).GetCurrentFixedTextValue());
+            Assert.Equal("4", phone.Tile(4, 5).GetCurrentFixedTextValue());
         }
 
         [Fact]

@@ -25,6 +25,23 @@ namespace RenteTo.Tests
             return phone;
         }
 
+        /// <summary>Starts a game's board page on a puzzle of the test's own, a line of the puzzle file; the other assets are the app's.</summary>
+        public static Device OpenPuzzle(string game, string puzzle)
+        {
+            var phone = New();
+            string assets = Path.Combine(phone.DataDir, "Assets");
+            foreach (string file in Directory.GetFiles(Android.Runtime.Host.AssetsDir, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(assets, Path.GetRelativePath(Android.Runtime.Host.AssetsDir, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            File.WriteAllText(Path.Combine(assets, "Puzzles", game + ".txt"), puzzle);
+            Android.Runtime.Host.AssetsDir = assets;
+            phone.Start(game + "BoardPage", new System.Collections.Generic.Dictionary<string, object> { [BaseBoardPage.SelectedLevelExtra] = 0 });
+            return phone;
+        }
+
         /// <summary>The tile at a row and column of the board's grid.</summary>
         public static BoardTile Tile(this Device phone, int row, int column)
         {
