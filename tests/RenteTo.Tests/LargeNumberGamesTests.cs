@@ -52,6 +52,7 @@ namespace RenteTo.Tests
             if (level > 0)
             {
                 phone.Press("OK");
+                Assert.Equal("RulesActivity", phone.Top.GetType().Name);
                 // The variant's own rules; the Enchanted Forest (4) has the Forest's.
                 Assert.StartsWith("Rules/Hedgehog/Hedgehog_", phone.Top.Intent.Extras.GetString("RulesFile"));
                 phone.Back();
