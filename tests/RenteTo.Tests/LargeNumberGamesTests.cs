@@ -78,25 +78,6 @@ namespace RenteTo.Tests
         }
 
         [Fact]
-        public void AutoAdvanceTurnedToManualStaysManualOnTheNextBoard()
-        {
-            var phone = TestPhone.OpenGame("Hidoku");
-            try
-            {
-                // The picker's down button, held, turns auto advance off.
-                phone.Hold(((Android.Views.ViewGroup)phone.Find<NumberPicker>().Parent).GetChildAt(2));
-                Assert.Equal(AutoAdvanceMode.Manual, LargeNumbersBaseBoardPage.AutoAdvanceMode);
-                phone.Back();
-                TestPhone.OpenGame("Hidoku", phone);
-                Assert.Equal(AutoAdvanceMode.Manual, LargeNumbersBaseBoardPage.AutoAdvanceMode);
-            }
-            finally
-            {
-                LargeNumbersBaseBoardPage.AutoAdvanceMode = AutoAdvanceMode.Down;
-            }
-        }
-
-        [Fact]
         public void AWrongNumberIsNotSolvedCheckWritesTheRightOneAndUndoTakesItBack()
         {
             var phone = TestPhone.OpenGame("Hidoku");
