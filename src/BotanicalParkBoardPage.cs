@@ -27,7 +27,7 @@ namespace RenteTo
 			this.SetInfoPanelImages("Images/TileContent/tree.png", treeSize);
 
 			//Setup actual board
-			this.tileWidth = (float)(this.MiddleBarView.Frame.Width / (float)this.boardSize);
+			this.tileWidth = this.MiddleBarView.Frame.Width / (float)this.boardSize;
 			this.SetupBoardGrid(this.boardSize);
 			int tileID = 0;
 			BoardTile tempTile = null;

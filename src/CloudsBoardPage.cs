@@ -123,7 +123,7 @@ namespace RenteTo
 			string solutionString = "";
 			
 			for (int i = 0; i < boardSize * boardSize; i++) {
-				BoardTile tile = (BoardTile)tiles [i];
+				BoardTile tile = tiles [i];
 				if (tile.CurrentContentType == BoardTileContentType.FullSure)
 					solutionString += "X";
 				else

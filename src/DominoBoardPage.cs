@@ -112,8 +112,7 @@ namespace RenteTo
             for (int i = 0; i < tileCount; i++)
             {
                 TileSide markedPosition = ((BorderPathBoardTile)this.tiles[i]).MarkedBorderPath;
-                int intPosition = (int)markedPosition;
-                result += (Helpers.GetCharEsa(intPosition));
+                result += (Helpers.GetCharEsa((int)markedPosition));
             }
 
             return result;

@@ -119,8 +119,7 @@ namespace RenteTo
             else
             {
                 int initValue = ParseCharEsa(this.initialSetup[tileIndex]);
-                string text = initValue.ToString();
-                tile.AddPossibleContent(BoardTileContentType.TextFixed, text, null, ContentBrush.Subtle);
+                tile.AddPossibleContent(BoardTileContentType.TextFixed, initValue.ToString(), null, ContentBrush.Subtle);
                 // Cycled once so the single fixed clue shows as the tile's current content.
                 tile.CycleContent();
 

@@ -88,9 +88,9 @@ namespace RenteTo
         }
         protected override void DrawTextBlock(Canvas canvas, BoardTileContent content, Color? overrideColour = null)
         {
-            float left = (float)this.bounds.Left;
-            float right = (float)this.bounds.Right;
-            float Dif = (float)this.tileSide / 9;
+            float left = this.bounds.Left;
+            float right = this.bounds.Right;
+            float Dif = this.tileSide / 9;
             Paint disabledBackground = new Paint();
             disabledBackground.Alpha = 120;
             canvas.DrawBitmap(backgroundImage, null, this.bounds, disabledBackground);

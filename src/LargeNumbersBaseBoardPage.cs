@@ -533,8 +533,7 @@ namespace RenteTo
 
         protected virtual void RefreshCurrentAndNextNumber(int[] numbersOnBoard)
         {
-            int numberToSelect = SelectedNumber;
-            RefreshHighlights(numberToSelect, numbersOnBoard);
+            RefreshHighlights(SelectedNumber, numbersOnBoard);
         }
 
         /// <summary>
@@ -986,14 +985,12 @@ namespace RenteTo
 
         protected int TileIndexWithNumber(int number, int[] numbers)
         {
-            int index = Array.IndexOf(numbers, number);
-            return index;
+            return Array.IndexOf(numbers, number);
         }
 
         protected int TileIndexWithSolution(int number)
         {
-            int index = Array.IndexOf(solutionPath, number.ToString());
-            return index;
+            return Array.IndexOf(solutionPath, number.ToString());
         }
 
         /// <summary>

@@ -94,8 +94,8 @@ namespace RenteTo
 					MoreOrLessView view = new MoreOrLessView(this, 
 					                                         this.tileWidth, rowIsBetween == 0, sign);
 					
-					System.Drawing.RectangleF viewFrame = new System.Drawing.RectangleF((float)this.columnsX[tileColumn], 
-					                                      (float)this.rowsY[tileRow], 2 * this.tileWidth, 2 * this.tileWidth);
+					System.Drawing.RectangleF viewFrame = new System.Drawing.RectangleF(this.columnsX[tileColumn], 
+					                                      this.rowsY[tileRow], 2 * this.tileWidth, 2 * this.tileWidth);
 					
 					// Centres the sign on the gap between the two tiles, using the sign's
 					// thickness along each axis for its orientation.

@@ -162,8 +162,7 @@ namespace RenteTo
 				public override int GetItemViewType(int position)
 				{
 					SettingsItem currentItem = items[position];
-					int type = (int)currentItem.Type;
-					return type;
+					return (int)currentItem.Type;
 				}
 
 				public override int Count

@@ -143,7 +143,7 @@ namespace RenteTo
                 TileSide correctValueTileSide = (TileSide)initialValue;
                 TileSide actualTileSide = tile1.LinePathValues;
                 // XOR to determine all the sides that need to be tapped
-                TileSide changedSides = (TileSide)(correctValueTileSide ^ actualTileSide);
+                TileSide changedSides = (correctValueTileSide ^ actualTileSide);
 
                 if (Convert.ToBoolean((changedSides & TileSide.Left)))
                     BorderTapped(tile1, TileSide.Left, true);
