@@ -19,7 +19,7 @@ namespace RenteTo {
         /// Tiles showing "1" always get this thick border on all sides, since an area of size 1 is
         /// closed.
         /// </summary>
-        TileBorders oneBorder = new TileBorders(3);
+        TileBorders oneBorder = new TileBorders(TileBorders.ThickThickness);
 
 		List<Point> checkedTiles = new List<Point>();
 
@@ -159,7 +159,7 @@ namespace RenteTo {
 				for (int x = 0; x < boardSize; x++) {
 					int tileIndex = x + (y * boardSize);
 					BoardTile boardTile = tiles[tileIndex];
-					TileBorders tileBorders = new TileBorders(0.5);
+					TileBorders tileBorders = new TileBorders(TileBorders.MinThickness);
 					string tileValue = boardTile.GetCurrentFixedTextValue();
 
 					if(tileValue == "1") {
@@ -173,48 +173,48 @@ namespace RenteTo {
                     
 					//Top
 					if (y == 0) {
-						tileBorders.Top = 3;
+						tileBorders.Top = TileBorders.ThickThickness;
 					} else {
                         if (!string.IsNullOrEmpty(tileValue)) {
                             string topValue = tiles[tileIndex - boardSize].GetCurrentFixedTextValue();
                             if ((string.IsNullOrEmpty(topValue) && isAreaComplete) || (topValue != tileValue && !string.IsNullOrEmpty(topValue))) {
-                                tileBorders.Top = 3;
+                                tileBorders.Top = TileBorders.ThickThickness;
                             }
                         }
                     }
 
 					//Bottom
 					if (y == boardSize - 1) {
-						tileBorders.Bottom = 3;
+						tileBorders.Bottom = TileBorders.ThickThickness;
 					} else {
                         if (!string.IsNullOrEmpty(tileValue)) {
                             string bottomValue = tiles[tileIndex + boardSize].GetCurrentFixedTextValue();
                             if ((string.IsNullOrEmpty(bottomValue) && isAreaComplete) || (bottomValue != tileValue && !string.IsNullOrEmpty(bottomValue))) {
-                                tileBorders.Bottom = 3;
+                                tileBorders.Bottom = TileBorders.ThickThickness;
                             }
                         }
                     }
 
 					//Left
 					if (x == 0) {
-						tileBorders.Left = 3;
+						tileBorders.Left = TileBorders.ThickThickness;
 					} else {
                         if (!string.IsNullOrEmpty(tileValue)) {
                             string leftValue = tiles[tileIndex - 1].GetCurrentFixedTextValue();
                             if ((string.IsNullOrEmpty(leftValue) && isAreaComplete) || (leftValue != tileValue && !string.IsNullOrEmpty(leftValue))) {
-                                tileBorders.Left = 3;
+                                tileBorders.Left = TileBorders.ThickThickness;
                             }
                         }
                     }
 
 					//Right
 					if (x == boardSize - 1) {
-						tileBorders.Right = 3;
+						tileBorders.Right = TileBorders.ThickThickness;
 					} else {
                         if (!string.IsNullOrEmpty(tileValue)) {
                             string rightValue = tiles[tileIndex + 1].GetCurrentFixedTextValue();
                             if ((string.IsNullOrEmpty(rightValue) && isAreaComplete) || (rightValue != tileValue && !string.IsNullOrEmpty(rightValue))) {
-                                tileBorders.Right = 3;
+                                tileBorders.Right = TileBorders.ThickThickness;
                             }
                         }
                     }
