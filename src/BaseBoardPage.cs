@@ -50,7 +50,7 @@ namespace RenteTo
         protected internal bool zoomAndPanEnabled = true;
         protected internal float maxZoomRatio = 1.5f;
         /// <summary>The board's zoom: 1 until a pinch enlarges it.</summary>
-        protected internal float ch = 1f;
+        protected internal float zoomRatio = 1f;
         protected internal bool drawFixedBorderInAccent;
         protected float[] rowsY;
         protected float[] columnsX;

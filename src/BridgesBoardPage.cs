@@ -365,7 +365,7 @@ namespace RenteTo
 		{
 			if (island1 == null) return;
 			// Drags are ignored while the board is zoomed beyond 1.
-			if (ch > 1f) return;
+			if (zoomRatio > 1f) return;
 
 			Island lastIsland = this.GetIslandFromPosition ();
 			if (lastIsland == null) return;
@@ -443,7 +443,7 @@ namespace RenteTo
 		void MiddleBarView_DragMoved (object sender, EventArgs e)
 		{
 			if (island1 == null) return;
-			if (ch > 1f) return;
+			if (zoomRatio > 1f) return;
 
 			Island island = this.GetIslandFromPosition ();
 			if (island == null) return;

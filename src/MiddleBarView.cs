@@ -207,7 +207,7 @@ namespace RenteTo
             scale = Math.Max(1f, Math.Min(page.maxZoomRatio, scale));
             PivotX = Width / 2f;
             PivotY = Height / 2f;
-            ScaleX = ScaleY = page.ch = scale;
+            ScaleX = ScaleY = page.zoomRatio = scale;
             TranslationX = Clamp(TranslationX, Width * (scale - 1) / 2);
             TranslationY = Clamp(TranslationY, Height * (scale - 1) / 2);
         }
