@@ -261,16 +261,16 @@ namespace RenteTo
 
         /// <summary>
         /// Leaves a gap of one arrow strip after the last column of the first and second thirds.
-        /// Example: boardSize 9 gives firstSeperation 2, so gaps follow indices 2 and 5.
+        /// Example: boardSize 9 gives firstSeparation 2, so gaps follow indices 2 and 5.
         /// </summary>
         private void SetupNineSubGardens()
         {
-            int firstSeperation = boardSize / 3 - 1;
+            int firstSeparation = boardSize / 3 - 1;
             float runningXPosition = 0, runningYPosition = 0;
             for (int i = 0; i < this.boardSize; i++)
             {
                 this.columnsX[i] = runningXPosition;
-                if (i == firstSeperation || i == firstSeperation * 2 + 1)
+                if (i == firstSeparation || i == firstSeparation * 2 + 1)
                 {
                     runningXPosition += this.arrowsSize;
                 }
@@ -279,7 +279,7 @@ namespace RenteTo
             for (int i = 0; i < this.boardSize; i++)
             {
                 this.rowsY[i] = runningYPosition;
-                if (i == firstSeperation || i == firstSeperation * 2 + 1)
+                if (i == firstSeparation || i == firstSeparation * 2 + 1)
                 {
                     runningYPosition += this.arrowsSize;
                 }
@@ -293,12 +293,12 @@ namespace RenteTo
         /// </summary>
         private void SetupFourSubGardens()
         {
-            int firstSeperation = boardSize / 2 - 1;
+            int firstSeparation = boardSize / 2 - 1;
             float runningXPosition = 0, runningYPosition = 0;
             for (int i = 0; i < this.boardSize; i++)
             {
                 this.columnsX[i] = runningXPosition;
-                if (i == firstSeperation)
+                if (i == firstSeparation)
                 {
                     runningXPosition += this.arrowsSize;
                 }
@@ -307,7 +307,7 @@ namespace RenteTo
             for (int i = 0; i < this.boardSize; i++)
             {
                 this.rowsY[i] = runningYPosition;
-                if (i == firstSeperation)
+                if (i == firstSeparation)
                 {
                     runningYPosition += this.arrowsSize;
                 }
@@ -616,7 +616,7 @@ namespace RenteTo
         private void SetupTileBorder(int tileIndex, BoardTile tile)
         {
             float topThickness = normalThickness;
-            float righttThickness = normalThickness;
+            float rightThickness = normalThickness;
             float leftThickness = normalThickness;
             float bottomThickness = normalThickness;
             // Despite the names, row comes from tileIndex % boardSize, so it is the horizontal
@@ -632,7 +632,7 @@ namespace RenteTo
                 }
                 else if (row == this.boardSize / 2 || row == 0)
                 {
-                    righttThickness = arrowThickness;
+                    rightThickness = arrowThickness;
                 }
                 if (column == boardSize / 2 - 1 || column == this.boardSize - 1)
                 {
@@ -651,7 +651,7 @@ namespace RenteTo
                 }
                 else if (row == this.boardSize / 3 || row == boardSize * 2 / 3 || row == 0)
                 {
-                    righttThickness = arrowThickness;
+                    rightThickness = arrowThickness;
                 }
                 if (column == boardSize / 3 - 1 || column == boardSize * 2 / 3 - 1 || column == this.boardSize - 1)
                 {
@@ -663,7 +663,7 @@ namespace RenteTo
                 }
             }
             tile.BorderThickness = new TileBorders(
-                righttThickness,
+                rightThickness,
                 topThickness,
                 leftThickness,
                 bottomThickness

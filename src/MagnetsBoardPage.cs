@@ -54,28 +54,28 @@ namespace RenteTo
 			// outerBoardFill is read in pairs: first one pair (plus, minus) for each row, then one
 			// pair for each column. It must hold 4 * boardSize characters, so a 6x6 board needs
 			// 24.
-			int boarderIndex = 0;
+			int borderIndex = 0;
 			BoardTile tile = null;
 			for (int row = 0; row < boardSize; row++)
 			{
-				tile = CreateOuterBoardTile(outerBoardFill[boarderIndex].ToString());
+				tile = CreateOuterBoardTile(outerBoardFill[borderIndex].ToString());
 				AddTileToBoardGrid(tile, row, boardSize);
-				boarderIndex++;
+				borderIndex++;
 
-				tile = CreateOuterBoardTile(outerBoardFill[boarderIndex].ToString());
+				tile = CreateOuterBoardTile(outerBoardFill[borderIndex].ToString());
 				AddTileToBoardGrid(tile, row, boardSize+1);
-				boarderIndex++;
+				borderIndex++;
 			}
 
 			for (int col = 0; col < boardSize; col++)
 			{
-				tile = CreateOuterBoardTile(outerBoardFill[boarderIndex].ToString());
+				tile = CreateOuterBoardTile(outerBoardFill[borderIndex].ToString());
 				AddTileToBoardGrid(tile, boardSize, col);
-				boarderIndex++;
+				borderIndex++;
 
-				tile = CreateOuterBoardTile(outerBoardFill[boarderIndex].ToString());
+				tile = CreateOuterBoardTile(outerBoardFill[borderIndex].ToString());
 				AddTileToBoardGrid(tile, boardSize + 1, col);
-				boarderIndex++;
+				borderIndex++;
 			}
 
 			//corner symbols

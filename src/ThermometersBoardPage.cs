@@ -174,7 +174,7 @@ namespace RenteTo {
 				}
 
                 boardTile = CreateBoardTile(nextPositionIndex, emptyImages[nbPart], filledImages[nbPart]);
-				boardTile.Tapped += thermometherTile_Tapped;
+				boardTile.Tapped += thermometerTile_Tapped;
 				// The tag encodes the thermometer id and position along it, for example id 3, step
 				// 2 gives 302. This only holds while a thermometer is shorter than 100.
 				boardTile.Tag = thermometer.id * 100 + i;
@@ -272,7 +272,7 @@ namespace RenteTo {
             tile.Blink();
 		}
 
-		void thermometherTile_Tapped(object sender, EventArgs e) {
+		void thermometerTile_Tapped(object sender, EventArgs e) {
 			UpdateTileThermometer((BoardTile)sender);
 		}
 
