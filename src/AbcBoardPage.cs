@@ -80,34 +80,34 @@ namespace RenteTo
             BoardTile tile = null;
 
             //Top outer board
-            for (int row = 1; row < boardSizePlusFrame - 1; row++)
+            for (int column = 1; column < boardSizePlusFrame - 1; column++)
             {
                 tile = CreateOuterBoardTile(tileIndex, initialSetup[initialSetupIndex].ToString());
-                AddTileToBoardGrid(tile, 0, row);
+                AddTileToBoardGrid(tile, 0, column);
                 initialSetupIndex++;
             }
 
             //Right outer board
-            for (int column = 1; column < boardSizePlusFrame - 1; column++)
+            for (int row = 1; row < boardSizePlusFrame - 1; row++)
             {
                 tile = CreateOuterBoardTile(tileIndex, initialSetup[initialSetupIndex].ToString());
-                AddTileToBoardGrid(tile, column, boardSizePlusFrame - 1);
+                AddTileToBoardGrid(tile, row, boardSizePlusFrame - 1);
                 initialSetupIndex++;
             }
 
             //Bottom outer board
-            for (int row = boardSizePlusFrame - 2; row >= 1; row--)
+            for (int column = boardSizePlusFrame - 2; column >= 1; column--)
             {
                 tile = CreateOuterBoardTile(tileIndex, initialSetup[initialSetupIndex].ToString());
-                AddTileToBoardGrid(tile, boardSizePlusFrame - 1, row);
+                AddTileToBoardGrid(tile, boardSizePlusFrame - 1, column);
                 initialSetupIndex++;
             }
 
             //Left outer board
-            for (int column = boardSizePlusFrame - 2; column >= 1; column--)
+            for (int row = boardSizePlusFrame - 2; row >= 1; row--)
             {
                 tile = CreateOuterBoardTile(tileIndex, initialSetup[initialSetupIndex].ToString());
-                AddTileToBoardGrid(tile, column, 0);
+                AddTileToBoardGrid(tile, row, 0);
                 initialSetupIndex++;
             }
 

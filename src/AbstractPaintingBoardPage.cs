@@ -66,18 +66,18 @@ namespace RenteTo
             BoardTile tile = null;
 
             //Outer board
-            for (int row = 0; row < boardSizePlusFrame - 1; row++)
+            for (int column = 0; column < boardSizePlusFrame - 1; column++)
             {
                 tile = CreateOuterBoardTile(tileIndex, initialArea[initialSetupIndex]);
-                AddTileToBoardGrid(tile, boardSizePlusFrame - 1, row);
+                AddTileToBoardGrid(tile, boardSizePlusFrame - 1, column);
                 initialSetupIndex++;
             }
 
             //Right outer board
-            for (int column = 0; column < boardSizePlusFrame - 1; column++)
+            for (int row = 0; row < boardSizePlusFrame - 1; row++)
             {
                 tile = CreateOuterBoardTile(tileIndex, initialArea[initialSetupIndex]);
-                AddTileToBoardGrid(tile, column, boardSizePlusFrame - 1);
+                AddTileToBoardGrid(tile, row, boardSizePlusFrame - 1);
                 initialSetupIndex++;
             }
 

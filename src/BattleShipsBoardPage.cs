@@ -52,21 +52,21 @@ namespace RenteTo
 			int numberIndex = 0;
 			BoardTile tempTile = null;
 
-			for (int c = 0; c < boardSizeWithBorder - 1; c++)
+			for (int r = 0; r < boardSizeWithBorder - 1; r++)
 			{
 				// The right column is filled top to bottom. numberIndex runs on into the next
 				// loop, so together the loops read 2 * boardSize clue characters.
 				tempTile = this.CreateOuterBoardTile(tileID, tempTopBottomRowNumbers[numberIndex].ToString());
-				this.AddTileToBoardGrid(tempTile, c, boardSizeWithBorder - 1);
+				this.AddTileToBoardGrid(tempTile, r, boardSizeWithBorder - 1);
 				numberIndex += 1;
 			}
 
 			// The bottom row is filled right to left, from boardSize - 1 down to 0. The corner
 			// tile is left empty.
-			for (int r = boardSizeWithBorder - 2; r >= 0; r += -1)
+			for (int c = boardSizeWithBorder - 2; c >= 0; c += -1)
 			{
 				tempTile = this.CreateOuterBoardTile(tileID, tempTopBottomRowNumbers[numberIndex].ToString());
-				this.AddTileToBoardGrid(tempTile, boardSizeWithBorder - 1, r);
+				this.AddTileToBoardGrid(tempTile, boardSizeWithBorder - 1, c);
 				numberIndex += 1;
 			}
 

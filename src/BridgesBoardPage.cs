@@ -511,13 +511,12 @@ namespace RenteTo
 		void LinkIsland (Island island)
 		{
 			int index = island.Index;
-			// Despite the names, row is the column and col is the row: index % boardSize is the x
-			// position, so decreasing it searches west.
-			int row = index % boardSize;
-			int col = index / boardSize;
+			// column is index % boardSize, the x position, so decreasing it searches west.
+			int column = index % boardSize;
+			int row = index / boardSize;
 
-			int i = row - 1;
-			int j = col;
+			int i = column - 1;
+			int j = row;
 			for (; i >= 0; i--)
 			{
 				int idx = i + j * boardSize;
@@ -528,8 +527,8 @@ namespace RenteTo
 				}
 			}
 
-			i = row + 1;
-			j = col;
+			i = column + 1;
+			j = row;
 			for (; i < boardSize; i++)
 			{
 				int idx = i + j * boardSize;
@@ -540,8 +539,8 @@ namespace RenteTo
 				}
 			}
 
-			i = row;
-			j = col - 1;
+			i = column;
+			j = row - 1;
 			for (; j >= 0; j--)
 			{
 				int idx = i + j * boardSize;
@@ -552,8 +551,8 @@ namespace RenteTo
 				}
 			}
 
-			i = row;
-			j = col + 1;
+			i = column;
+			j = row + 1;
 			for (; j < boardSize; j++)
 			{
 				int idx = i + j * boardSize;
