@@ -616,56 +616,53 @@ namespace RenteTo
         private void SetupTileBorder(int tileIndex, BoardTile tile)
         {
             float topThickness = normalThickness;
-            float rightThickness = normalThickness;
             float leftThickness = normalThickness;
+            float rightThickness = normalThickness;
             float bottomThickness = normalThickness;
-            // Despite the names, row comes from tileIndex % boardSize, so it is the horizontal
-            // position, and column is the vertical one. They are used the same way in GetFruitName
-            // and GetForestFruitName.
-            int row = tileIndex % this.boardSize;
-            int column = tileIndex / this.boardSize;
+            int column = tileIndex % this.boardSize;
+            int row = tileIndex / this.boardSize;
             if (this.hedgehogGameType != HedgehogGameType.Forest && this.hedgehogGameType != HedgehogGameType.EnchantedForest)
             {
-                if (row == boardSize / 2 - 1 || row == this.boardSize - 1)
-                {
-                    leftThickness = arrowThickness;
-                }
-                else if (row == this.boardSize / 2 || row == 0)
+                if (column == boardSize / 2 - 1 || column == this.boardSize - 1)
                 {
                     rightThickness = arrowThickness;
                 }
-                if (column == boardSize / 2 - 1 || column == this.boardSize - 1)
+                else if (column == this.boardSize / 2 || column == 0)
+                {
+                    leftThickness = arrowThickness;
+                }
+                if (row == boardSize / 2 - 1 || row == this.boardSize - 1)
                 {
                     bottomThickness = arrowThickness;
                 }
-                if (column == this.boardSize / 2 || column == 0)
+                if (row == this.boardSize / 2 || row == 0)
                 {
                     topThickness = arrowThickness;
                 }
             }
             else
             {
-                if (row == boardSize / 3 - 1 || row == boardSize * 2 / 3 - 1 || row == this.boardSize - 1)
-                {
-                    leftThickness = arrowThickness;
-                }
-                else if (row == this.boardSize / 3 || row == boardSize * 2 / 3 || row == 0)
+                if (column == boardSize / 3 - 1 || column == boardSize * 2 / 3 - 1 || column == this.boardSize - 1)
                 {
                     rightThickness = arrowThickness;
                 }
-                if (column == boardSize / 3 - 1 || column == boardSize * 2 / 3 - 1 || column == this.boardSize - 1)
+                else if (column == this.boardSize / 3 || column == boardSize * 2 / 3 || column == 0)
+                {
+                    leftThickness = arrowThickness;
+                }
+                if (row == boardSize / 3 - 1 || row == boardSize * 2 / 3 - 1 || row == this.boardSize - 1)
                 {
                     bottomThickness = arrowThickness;
                 }
-                if (column == this.boardSize / 3 || column == boardSize * 2 / 3 || column == 0)
+                if (row == this.boardSize / 3 || row == boardSize * 2 / 3 || row == 0)
                 {
                     topThickness = arrowThickness;
                 }
             }
             tile.BorderThickness = new TileBorders(
-                rightThickness,
-                topThickness,
                 leftThickness,
+                topThickness,
+                rightThickness,
                 bottomThickness
             );
             if (!AppDelegate.LightTheme)
@@ -719,25 +716,25 @@ namespace RenteTo
             }
 
             string fruitName;
-            int row = tileIndex % this.boardSize;
-            int column = tileIndex / this.boardSize;
-            if(row < this.boardSize / 3)
+            int column = tileIndex % this.boardSize;
+            int row = tileIndex / this.boardSize;
+            if(column < this.boardSize / 3)
             {
-                if (column < this.boardSize / 3)
+                if (row < this.boardSize / 3)
                 {
                     fruitName = fruit[0];
-                } else if (column < this.boardSize * 2 / 3)
+                } else if (row < this.boardSize * 2 / 3)
                 {
                     fruitName = fruit[1];
                 } else fruitName = fruit[2];
             }
-            else if (row < this.boardSize * 2 / 3)
+            else if (column < this.boardSize * 2 / 3)
             {
-                if (column < this.boardSize / 3)
+                if (row < this.boardSize / 3)
                 {
                     fruitName = fruit[3];
                 }
-                else if (column < this.boardSize * 2 / 3)
+                else if (row < this.boardSize * 2 / 3)
                 {
                     fruitName = fruit[4];
                 }
@@ -745,11 +742,11 @@ namespace RenteTo
             }
             else
             {
-                if (column < this.boardSize / 3)
+                if (row < this.boardSize / 3)
                 {
                     fruitName = fruit[6];
                 }
-                else if (column < this.boardSize * 2 / 3)
+                else if (row < this.boardSize * 2 / 3)
                 {
                     fruitName = fruit[7];
                 }
