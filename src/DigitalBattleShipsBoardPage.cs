@@ -28,7 +28,7 @@ namespace RenteTo
 			string outerBoardFixedValues = puzzleDetails [3];
 			// Outer hints are split on '|', so each hint can be longer than one character. The
 			// first boardSize are for the columns and the rest for the rows.
-			string[] array = outerBoardFixedValues.Split(new char[] { '|' });
+			string[] outerHints = outerBoardFixedValues.Split(new char[] { '|' });
 			solutionString = puzzleDetails [4];
 			
 			// An extra puzzle field turns on the SuperTanker info panel; its content is not read.
@@ -50,13 +50,13 @@ namespace RenteTo
 			for (int col = 0; col < b - 1; col++) {
 				// Outer tiles get tileIndex 0 and are not added to tiles, so board tiles keep the
 				// indexes 0 to n*n-1.
-				boardTile = CreateOuterBoardTile (tileIndex, array[outsideNumber]);
+				boardTile = CreateOuterBoardTile (tileIndex, outerHints[outsideNumber]);
                 AddTileToBoardGrid(boardTile, b - 1, col);
 				outsideNumber++;
 				
 			}
 			for (int row = 0; row < b - 1; row++) {
-                boardTile = CreateOuterBoardTile(tileIndex, array[outsideNumber]);
+                boardTile = CreateOuterBoardTile(tileIndex, outerHints[outsideNumber]);
 				AddTileToBoardGrid (boardTile, row, b - 1);
 				outsideNumber++;
 			}

@@ -15,8 +15,8 @@ namespace RenteTo
         float margin;
         private Dictionary<char, Bitmap> cachedImages = new Dictionary<char, Bitmap>();
         RectF bounds;
-        RectF bounds1;
-        RectF bounds2;
+        RectF letterBounds;
+        RectF numberBounds;
         static Bitmap backgroundImage;
         bool letterIsFixed; bool numberIsFixed;
 
@@ -41,10 +41,10 @@ namespace RenteTo
             bounds = new RectF(margin, margin, margin + tileSide - 2 * margin, margin + tileSide - 2 * margin);
             // The letter image sits in the top-left quarter, offset by half a margin, e.g. 2.5 to
             // 52.5 for side 100.
-            bounds1 = new RectF(margin / 2, margin / 2, margin / 2 + (tileSide / 2),  margin / 2 + (tileSide / 2));
+            letterBounds = new RectF(margin / 2, margin / 2, margin / 2 + (tileSide / 2),  margin / 2 + (tileSide / 2));
             // The number image sits in the bottom-right quarter, pulled back by one margin, e.g.
             // 45 to 95 for side 100.
-            bounds2 = new RectF((tileSide / 2) - margin, (tileSide / 2) - margin, (tileSide / 2) - margin + (tileSide / 2), (tileSide / 2) - margin + (tileSide / 2));
+            numberBounds = new RectF((tileSide / 2) - margin, (tileSide / 2) - margin, (tileSide / 2) - margin + (tileSide / 2), (tileSide / 2) - margin + (tileSide / 2));
 
             AddPossibleContent(BoardTileContentType.TextEditable, initialSetup, null, ContentBrush.Normal, FillShape.Square, 1);
             SetBorder(TileBorders.NoTileBorders);
@@ -138,12 +138,12 @@ namespace RenteTo
             if (index == 0)
             {
                 character = GetLetter();
-                bounds = bounds1;
+                bounds = letterBounds;
             }
             else
             {
                 character = GetNumber();
-                bounds = bounds2;
+                bounds = numberBounds;
             }
             // Every letter and number character, including '.', needs an entry in the shared
             // cache, or the lookup throws.

@@ -55,7 +55,7 @@ namespace RenteTo
 
 
         public LargeNumbersBaseBoardPage(GameType gameType, string noteChars) : base(gameType, noteChars) { }
-        public LargeNumbersBaseBoardPage(IntPtr a, JniHandleOwnership b) : base(a, b) { }
+        public LargeNumbersBaseBoardPage(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -258,9 +258,9 @@ namespace RenteTo
             InterfaceLevel = newInterfaceLevel;
 
             Rectangle newFrame = SizeHelper.MiddleBarViewFrameFor(InterfaceLevel);
-            float newNewWidth = (float)newFrame.Width / (float)initialMidViewWidth;
-            AnimationHelper.ScaleKeepTopLeft(MiddleBarView, 500, 0, currentZoomLevel, newNewWidth, currentZoomLevel, newNewWidth);
-            currentZoomLevel = newNewWidth;
+            float newZoomLevel = (float)newFrame.Width / (float)initialMidViewWidth;
+            AnimationHelper.ScaleKeepTopLeft(MiddleBarView, 500, 0, currentZoomLevel, newZoomLevel, currentZoomLevel, newZoomLevel);
+            currentZoomLevel = newZoomLevel;
 
             pickerContainer.Frame = SizeHelper.PickerContainerFrameFor(InterfaceLevel);
 
@@ -1045,12 +1045,12 @@ namespace RenteTo
         /// Steps one at a time until a placed number is found. If none is found the result ends one
         /// step outside 1..maxNumber, so callers must range-check it.
         /// </summary>
-        protected int GetNextNumberOnTheBoard(VerticalDirection CurrentVerticalDirection, int selectedNumber, int[] numbers)
+        protected int GetNextNumberOnTheBoard(VerticalDirection direction, int selectedNumber, int[] numbers)
         {
             int nextNumberOnBoard = selectedNumber;
             while (nextNumberOnBoard > 0 && nextNumberOnBoard <= maxNumber)
             {
-                if (CurrentVerticalDirection == VerticalDirection.Down)
+                if (direction == VerticalDirection.Down)
                 {
                     nextNumberOnBoard++;
                 }

@@ -67,11 +67,11 @@ namespace RenteTo
         /// </summary>
         void DragMoved()
         {
-            var t1 = this.MiddleBarView.DragPosition;
+            var dragPosition = this.MiddleBarView.DragPosition;
             // Row and column come from integer division by tileWidth, e.g. Y=130 with tileWidth 60
             // gives row 2.
-            int y = (int)(t1.Y / tileWidth);
-            int x = (int)(t1.X / tileWidth);
+            int y = (int)(dragPosition.Y / tileWidth);
+            int x = (int)(dragPosition.X / tileWidth);
             int i = (y * this.boardSize) + x;
             // Off-board points are ignored, so tileDragPosition keeps the last cell on the board.
             if (x < 0 || x >= this.boardSize || i < 0 || i >= this.boardSize * this.boardSize)
@@ -108,9 +108,9 @@ namespace RenteTo
         {
             // Records the starting cell only; no border is toggled until the drag leaves this
             // cell.
-            var t1 = this.MiddleBarView.DragStart;
-            int y = (int)(t1.Y / tileWidth);
-            int x = (int)(t1.X / tileWidth);
+            var dragStart = this.MiddleBarView.DragStart;
+            int y = (int)(dragStart.Y / tileWidth);
+            int x = (int)(dragStart.X / tileWidth);
             int i = (y * this.boardSize) + x;
             if (i < 0 || i >= this.boardSize * this.boardSize)
             {

@@ -150,8 +150,8 @@ namespace RenteTo
 
             TileStatus status = null;
 
-            bool temp = (firstRegionTile.CurrentContentType == BoardTileContentType.FullSure);
-            if (temp)
+            bool isPainted = (firstRegionTile.CurrentContentType == BoardTileContentType.FullSure);
+            if (isPainted)
             {
                 status = firstRegionTile.SelectEmptyUndefined();
             }
@@ -163,7 +163,7 @@ namespace RenteTo
 
             // Only the first tile's change goes into puzzleStatus; the other tiles in the region
             // are repainted without being recorded.
-            FillNeighboursRegion(regions[firstRegionTileIndex], !temp);									
+            FillNeighboursRegion(regions[firstRegionTileIndex], !isPainted);									
 
             tile.Blink(BlinkType.Opacity);
         }
@@ -188,8 +188,8 @@ namespace RenteTo
 
             TileStatus status = null;
 
-            bool temp = firstRegionTile.CurrentContentType == BoardTileContentType.FullSure;									
-            if (temp)
+            bool isPainted = firstRegionTile.CurrentContentType == BoardTileContentType.FullSure;									
+            if (isPainted)
             {
                 status = firstRegionTile.SelectEmptyUndefined();
             }
@@ -201,8 +201,8 @@ namespace RenteTo
 
             // The state is read back after the toggle, so the fill always matches what the first
             // tile now shows.
-            temp = firstRegionTile.CurrentContentType == BoardTileContentType.FullSure;												
-            FillNeighboursRegion(regions[firstRegionTileIndex], temp);								
+            isPainted = firstRegionTile.CurrentContentType == BoardTileContentType.FullSure;												
+            FillNeighboursRegion(regions[firstRegionTileIndex], isPainted);								
 
             CheckWinning();																				
         }

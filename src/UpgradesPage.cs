@@ -213,12 +213,12 @@ namespace RenteTo
 					switch (elementType)
 					{
 						case SettingsItem.SettingType.Item:
-							SettingsListViewBaseItem turnTimeItem = (SettingsListViewBaseItem)convertView;
-							turnTimeItem.Setup(si);
+							SettingsListViewBaseItem baseItem = (SettingsListViewBaseItem)convertView;
+							baseItem.Setup(si);
 							break;
 						case SettingsItem.SettingType.SectionHeader:
-							SettingsListViewHeaderItem headerItemz = (SettingsListViewHeaderItem)convertView;
-							headerItemz.Setup(si);
+							SettingsListViewHeaderItem headerItem = (SettingsListViewHeaderItem)convertView;
+							headerItem.Setup(si);
 							break;
 					}
 

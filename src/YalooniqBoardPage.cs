@@ -115,8 +115,8 @@ namespace RenteTo
                 }
                 else
                 {
-                    var tappedValue = ParseCharEsa(solutionString[ind]);
-                    if (tappedValue != (int)tile.LinePathValues)
+                    var correctValue = ParseCharEsa(solutionString[ind]);
+                    if (correctValue != (int)tile.LinePathValues)
                     {
                         if (highlightError)
                             HighlightError(tile);
@@ -138,21 +138,21 @@ namespace RenteTo
             }
             else
             {
-                LinePathBoardTile tile1 = (LinePathBoardTile)tile;
-                var initialValue = ParseCharEsa(solutionString[tile.Index]);
-                TileSide correctValueTileSide = (TileSide)initialValue;
-                TileSide actualTileSide = tile1.LinePathValues;
+                LinePathBoardTile linePathTile = (LinePathBoardTile)tile;
+                var correctValue = ParseCharEsa(solutionString[tile.Index]);
+                TileSide correctValueTileSide = (TileSide)correctValue;
+                TileSide actualTileSide = linePathTile.LinePathValues;
                 // XOR to determine all the sides that need to be tapped
                 TileSide changedSides = (correctValueTileSide ^ actualTileSide);
 
                 if (Convert.ToBoolean((changedSides & TileSide.Left)))
-                    BorderTapped(tile1, TileSide.Left, true);
+                    BorderTapped(linePathTile, TileSide.Left, true);
                 if (Convert.ToBoolean((changedSides & TileSide.Top)))
-                    BorderTapped(tile1, TileSide.Top, true);
+                    BorderTapped(linePathTile, TileSide.Top, true);
                 if (Convert.ToBoolean((changedSides & TileSide.Right)))
-                    BorderTapped(tile1, TileSide.Right, true);
+                    BorderTapped(linePathTile, TileSide.Right, true);
                 if (Convert.ToBoolean((changedSides & TileSide.Bottom)))
-                    BorderTapped(tile1, TileSide.Bottom, true);
+                    BorderTapped(linePathTile, TileSide.Bottom, true);
             }
 
             tile.Blink();
