@@ -21,18 +21,18 @@ namespace RenteTo
 		{
 			// Field 2 is the atom count. It can also be "?" or a value containing '-', which is
 			// shown as text rather than parsed.
-			string originalInitialSetup = this.puzzleDetails[2];
+			string atomCount = this.puzzleDetails[2];
 			this.initialSetup = this.puzzleDetails[3];
 			this.solutionString = this.puzzleDetails[4];
 
 			//Check if the number of atoms is known
-			if (originalInitialSetup != "?" && !originalInitialSetup.Contains('-'))
+			if (atomCount != "?" && !atomCount.Contains('-'))
 			{
-				this.SetInfoPanelImages("Images/TileContent/atom.png", int.Parse(originalInitialSetup));
+				this.SetInfoPanelImages("Images/TileContent/atom.png", int.Parse(atomCount));
 			}
 			else
 			{
-				this.SetInfoPanelImages("Images/TileContent/atom.png", 1, originalInitialSetup);
+				this.SetInfoPanelImages("Images/TileContent/atom.png", 1, atomCount);
 			}
 
 			//Setup actual board with border around it 

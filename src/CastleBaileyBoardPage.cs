@@ -82,8 +82,8 @@ namespace RenteTo
 			
 			// Circles sit on grid corners, and there are boardSize + 1 corners per side, so
 			// initialSetup holds (boardSize+1)^2 characters here.
-			int typeLength = boardSize + 1;
-			int numBuildings = 0;
+			int cornersPerSide = boardSize + 1;
+			int cornerIndex = 0;
 			// Larger boards add a fixed few pixels to the circle size, so the labels stay
 			// readable.
 			float buildingSize = tileWidth * 11 / 30;
@@ -96,9 +96,9 @@ namespace RenteTo
 			else if (boardSize > 8)
 				buildingSize += 5;
 			
-			for (int rows = 0; rows < typeLength; rows ++) {
-				for (int cols = 0; cols < typeLength; cols ++) {
-					char ch = initialSetup [numBuildings ++];
+			for (int rows = 0; rows < cornersPerSide; rows ++) {
+				for (int cols = 0; cols < cornersPerSide; cols ++) {
+					char ch = initialSetup [cornerIndex ++];
 					
 					if (ch != '.') {					
 						// Each circle is centred on its corner: frame offset plus cols *

@@ -66,7 +66,7 @@ namespace RenteTo
             char ch;
             int i = 0;
             int row2, col2;
-			ConsecutivesView greaterOrLesserSignView;
+			ConsecutivesView consecutiveLineView;
             for (int row = 0; row < rows; row++)
             {
                 for (int col = 0; col < rows; col++)
@@ -85,7 +85,7 @@ namespace RenteTo
                     {
                         // On an even row, the line stands upright on the edge between columns col2
                         // and col2+1.
-                        greaterOrLesserSignView = new ConsecutivesView (this, tileWidth, true)
+                        consecutiveLineView = new ConsecutivesView (this, tileWidth, true)
                         {
                             Frame = new RectangleF (columnsX [col2 + 1], rowsY [row2], 3f, tileWidth)
                         };
@@ -94,12 +94,12 @@ namespace RenteTo
                     {
                         // On an odd row, the line lies flat on the edge between rows row2 and
                         // row2+1.
-                        greaterOrLesserSignView = new ConsecutivesView (this, tileWidth, false)
+                        consecutiveLineView = new ConsecutivesView (this, tileWidth, false)
                         {
                             Frame = new RectangleF (columnsX [col2], rowsY [row2 + 1], tileWidth, 3f)
                         };
                     }
-                    MiddleBarView.AddView (greaterOrLesserSignView);
+                    MiddleBarView.AddView (consecutiveLineView);
                 }
             }
 		}

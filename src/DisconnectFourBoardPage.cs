@@ -133,11 +133,11 @@ namespace RenteTo
 
 			// The state is taken before the change so puzzleStatus can record both old and new
 			// content for undo.
-			TileStatus appliedError = new TileStatus (tile);            
+			TileStatus initialStatus = new TileStatus (tile);            
 			// The index is set straight to the token image: 1 is red for 'X' and 2 is yellow
 			// otherwise.
 			tile.ContentIndex = (solutionString [tile.Index] == 'X') ? 1 : 2;
-			status = new TileStatus (tile, appliedError);
+			status = new TileStatus (tile, initialStatus);
 			
 			puzzleStatus.Add (status);
 			tile.Blink (BlinkType.Opacity);

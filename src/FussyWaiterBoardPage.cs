@@ -177,14 +177,14 @@ namespace RenteTo
             // The current value is always two characters: letter, then digit.
             char[] pairs = boardTile.GetCurrentEditableTextValue().ToCharArray();
 
-            int newLetterIndex;
+            int newSymbolIndex;
             if (tileSide == TileSide.Left)
             {
-                newLetterIndex = System.Array.IndexOf(this.letters, pairs[0]);
+                newSymbolIndex = System.Array.IndexOf(this.letters, pairs[0]);
             }
             else if (tileSide == TileSide.Right)
             {
-                newLetterIndex = System.Array.IndexOf(this.numbers, pairs[1]);
+                newSymbolIndex = System.Array.IndexOf(this.numbers, pairs[1]);
             }
             else
             {
@@ -193,19 +193,19 @@ namespace RenteTo
 
             // Steps to the next symbol and wraps past the last back to '.'; an unknown character
             // gives -1 and becomes '.'.
-            newLetterIndex++;
-            if (newLetterIndex >= this.boardSize + 1)
+            newSymbolIndex++;
+            if (newSymbolIndex >= this.boardSize + 1)
             {
-                newLetterIndex = 0;
+                newSymbolIndex = 0;
             }
 
             if (tileSide == TileSide.Left)
             {
-                pairs[0] = this.letters[newLetterIndex];
+                pairs[0] = this.letters[newSymbolIndex];
             }
             else if (tileSide == TileSide.Right)
             {
-                pairs[1] = this.numbers[newLetterIndex];
+                pairs[1] = this.numbers[newSymbolIndex];
             }
             else
             {

@@ -39,8 +39,8 @@ namespace RenteTo
 
             // Cells take two thirds of the width and the gaps between them the remaining third,
             // e.g. width 300 and size 5 give cells of 39.8 and gaps of 24.8.
-            float oddTileWidth = (centerSquareSize * 2f / realBoardSize) - 0.2f;
-            float evenTileWidth = (centerSquareSize / (realBoardSize - 1)) - 0.2f;
+            float cellWidth = (centerSquareSize * 2f / realBoardSize) - 0.2f;
+            float gapWidth = (centerSquareSize / (realBoardSize - 1)) - 0.2f;
 
             float leftMargin = 0;
             float topMargin = 0;
@@ -51,17 +51,17 @@ namespace RenteTo
             {
                 columnsX[i] = leftMargin;
                 if ((i % 2) != 0)
-                    leftMargin += evenTileWidth;
+                    leftMargin += gapWidth;
                 else
-                    leftMargin += oddTileWidth;
+                    leftMargin += cellWidth;
             }
             for (int i = 0; i < boardSize; i++)
             {
                 rowsY[i] = topMargin;
                 if ((i % 2) != 0)
-                    topMargin += evenTileWidth;
+                    topMargin += gapWidth;
                 else
-                    topMargin += oddTileWidth;
+                    topMargin += cellWidth;
             }
             TileBorders realBorders = new TileBorders(TileBorders.ThickThickness);
             TileBorders invisibleBorders = new TileBorders(0);
@@ -80,14 +80,14 @@ namespace RenteTo
                     {
                         boardTile.SetBorder(invisibleBorders);
                         if ((j % 2) == 0)
-                            boardTile.SetSize(oddTileWidth, (i % 2) == 0 ? oddTileWidth: evenTileWidth, 0);
+                            boardTile.SetSize(cellWidth, (i % 2) == 0 ? cellWidth: gapWidth, 0);
                         else
-                            boardTile.SetSize(evenTileWidth, (i % 2) == 0 ? oddTileWidth : evenTileWidth, 0);
+                            boardTile.SetSize(gapWidth, (i % 2) == 0 ? cellWidth : gapWidth, 0);
                     }
                     else
                     {
                         boardTile.SetBorder(realBorders);
-                        boardTile.SetSize(oddTileWidth, oddTileWidth, 0);
+                        boardTile.SetSize(cellWidth, cellWidth, 0);
                         // Cells are collected in reading order so their index matches the solution
                         // string, which lists only the real cells.
                         realBoardTiles.Add(boardTile);

@@ -90,7 +90,7 @@ namespace RenteTo
             this.baseArrowImageString = "Images/Arrows/";
             // Stays null for BackGarden, so the variant info panel image is only set for the other
             // variants.
-            string infoImageName = null;
+            string variantName = null;
             //decoding the game puzzle type
             switch (puzzleType)
             {
@@ -99,19 +99,19 @@ namespace RenteTo
                     break;
                 case "BF":
                     this.hedgehogGameType = HedgehogGameType.Orchard;
-                    infoImageName = "Orchard";
+                    variantName = "Orchard";
                     break;
                 case "SH":
                     this.hedgehogGameType = HedgehogGameType.City;
-                    infoImageName = "City";
+                    variantName = "City";
                     break;
                 case "MZ":
                     this.hedgehogGameType = HedgehogGameType.Forest;
-                    infoImageName = "Forest";
+                    variantName = "Forest";
                     break;
                 case "MS":
                     this.hedgehogGameType = HedgehogGameType.EnchantedForest;
-                    infoImageName = "Enchanted Forest";
+                    variantName = "Enchanted Forest";
                     break;
             }
             switch (this.hedgehogGameType)
@@ -139,10 +139,10 @@ namespace RenteTo
                     break;
             }
             //for the variants, set the info panel image
-            if (infoImageName != null)
+            if (variantName != null)
             {
-                string fruitName = $"Images/TileContent/{GetFruitName(0)}.png";
-                this.SetInfoPanelImages(fruitName, 1, infoImageName);
+                string fruitImage = $"Images/TileContent/{GetFruitName(0)}.png";
+                this.SetInfoPanelImages(fruitImage, 1, variantName);
             }
 
             // Both the givens and the solution are comma separated, one number per tile in

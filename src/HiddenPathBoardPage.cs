@@ -45,10 +45,10 @@ namespace RenteTo
         protected override BoardTile CreateBoardTile(int tileIndex)
         {
             BoardTile boardTile = new BoardTile(this, tileWidth, tileIndex);
-            char zoomArrow = arrows[tileIndex];
-            if (zoomArrow != '5')
+            char arrow = arrows[tileIndex];
+            if (arrow != '5')
             {
-                boardTile.SetBackgroundItem(BoardTileContentType.Image, null, "Images/TileContent/arrow" + zoomArrow + ".png", ContentBrush.Normal, FillShape.Circle, 0.8f, true);
+                boardTile.SetBackgroundItem(BoardTileContentType.Image, null, "Images/TileContent/arrow" + arrow + ".png", ContentBrush.Normal, FillShape.Circle, 0.8f, true);
             }
             else
             {

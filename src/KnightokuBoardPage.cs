@@ -16,7 +16,7 @@ namespace RenteTo
 	{
 		string areasLayout = "";
 
-		static Color[] oddBackgrounds = new Color [] {
+		static Color[] areaBackgrounds = new Color [] {
 			AllColoursHelper.DarkBlue, AllColoursHelper.DarkGreen, AllColoursHelper.Gray,
 			AllColoursHelper.DarkMagenta, AllColoursHelper.Olive, AllColoursHelper.DarkSalmon,
 			AllColoursHelper.DarkSlateGray, AllColoursHelper.SteelBlue, AllColoursHelper.DarkGoldenrod
@@ -24,9 +24,9 @@ namespace RenteTo
 
 		public KnightokuBoardPage () : base (GameType.Knightoku, " 123456789?")
 		{
-			for (int i = 0; i < oddBackgrounds.Length; i++)
+			for (int i = 0; i < areaBackgrounds.Length; i++)
 			{
-				oddBackgrounds [i] = AllColoursHelper.ColourWithOpacity (oddBackgrounds [i], 0.7f);
+				areaBackgrounds [i] = AllColoursHelper.ColourWithOpacity (areaBackgrounds [i], 0.7f);
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace RenteTo
 		}
 
 		/// <summary>
-		/// Area characters are 1-based, so area 1 uses oddBackgrounds[0]. Nine colours means area
+		/// Area characters are 1-based, so area 1 uses areaBackgrounds[0]. Nine colours means area
 		/// numbers must stay between 1 and 9.
 		/// </summary>
 		protected override BoardTile CreateBoardTile (int tileIndex)
@@ -79,9 +79,9 @@ namespace RenteTo
 			if (!string.IsNullOrEmpty (areasLayout))
 			{
 				int backgroundIndex = ParseCharEsa (areasLayout [tileIndex]) - 1;
-				newTile.SetBackground (oddBackgrounds [backgroundIndex]);
+				newTile.SetBackground (areaBackgrounds [backgroundIndex]);
 			} else {
-				newTile.SetBackground (oddBackgrounds [0]);
+				newTile.SetBackground (areaBackgrounds [0]);
 			}
 
 			// '.' marks an editable cell; any other character is a given, shown subtly, with no

@@ -78,19 +78,19 @@ namespace RenteTo
 			int kropkisSize = boardSize * 2 - 1;
 
 			float borderOffset = tileWidth / 40.0f;
-			float cornerSize;
+			float dotSize;
 
 			// Dots get a larger share of the tile on bigger boards: a fifth below 5, a quarter
 			// below 7, otherwise a third.
 			if (boardSize < 5)
 			{
-				cornerSize = tileWidth / 5.0f;
+				dotSize = tileWidth / 5.0f;
 			} else if (boardSize < 7)
 			{
-				cornerSize = tileWidth / 4.0f;
+				dotSize = tileWidth / 4.0f;
 			}
 			else {
-				cornerSize = tileWidth / 3.0f;
+				dotSize = tileWidth / 3.0f;
 			}
 
 			int kropkiIndex = 0;
@@ -122,9 +122,9 @@ namespace RenteTo
 						}
 
 						kropkiEllipse.FrameF = new System.Drawing.RectangleF (
-							(0.5f + col + colOffset * 0.5f) * tileWidth - cornerSize / 2.0f,
-							(0.5f + row + rowOffset * 0.5f) * tileWidth - cornerSize / 2.0f,
-							cornerSize, cornerSize);
+							(0.5f + col + colOffset * 0.5f) * tileWidth - dotSize / 2.0f,
+							(0.5f + row + rowOffset * 0.5f) * tileWidth - dotSize / 2.0f,
+							dotSize, dotSize);
 
 						((ViewGroup)MiddleBarView).AddView (kropkiEllipse);
 					}

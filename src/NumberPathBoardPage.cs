@@ -54,9 +54,9 @@ namespace RenteTo
 			{
 				// Setup characters hold numbers as offsets from '<', so one character can stand
 				// for numbers above 9; '.' marks a tile with no number.
-				int ascii = Helpers.ParseCharEsa(this.initialSetup[tileIndex], '<');
+				int clueNumber = Helpers.ParseCharEsa(this.initialSetup[tileIndex], '<');
 				
-				tile.SetBackgroundItem(BoardTileContentType.TextFixed, ascii.ToString(), null, 
+				tile.SetBackgroundItem(BoardTileContentType.TextFixed, clueNumber.ToString(), null, 
 				                        ContentBrush.Subtle, FillShape.Square, 1.0f, true);
 			}
 

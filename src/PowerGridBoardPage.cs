@@ -19,7 +19,7 @@ namespace RenteTo
         /// </summary>
         protected override void SetupBoard()
         {
-            string puzzleOuterID = puzzleDetails[2];
+            string puzzleOuterClues = puzzleDetails[2];
             initialSetup = puzzleDetails[3];
             solutionString = puzzleDetails[4];
             bool diagonalOnly = puzzleDetails[5] == "D";
@@ -38,13 +38,13 @@ namespace RenteTo
             {
                 // Outer tiles reuse the current index, which stays 0 here, so they share an index
                 // with the first inner tile but are never added to tiles.
-                tile = CreateOuterBoardTile(index, puzzleOuterID[outerIndex]);
+                tile = CreateOuterBoardTile(index, puzzleOuterClues[outerIndex]);
                 AddTileToBoardGrid(tile, newBoardSize - 1, column);
                 outerIndex += 1;
             }
             for (int row = 0; row < newBoardSize - 1; row++)
             {
-                tile = CreateOuterBoardTile(index, puzzleOuterID[outerIndex]);
+                tile = CreateOuterBoardTile(index, puzzleOuterClues[outerIndex]);
                 AddTileToBoardGrid(tile, row, newBoardSize - 1);
                 outerIndex += 1;
             }

@@ -126,9 +126,9 @@ namespace RenteTo
                 if (currentTile.CurrentContentType == BoardTileContentType.FullSure)
                 {
                     int tileContentIndex = currentTile.ContentIndex;
-                    char correctValue = tilesKey[tileContentIndex];
+                    char tileValue = tilesKey[tileContentIndex];
 
-                    if (currentSolutionChar != correctValue)
+                    if (currentSolutionChar != tileValue)
                     {
                         if (highlightError)
                             HighlightError(currentTile);
@@ -330,9 +330,9 @@ namespace RenteTo
                 if (currentTile.CurrentContentType == BoardTileContentType.FullSure)
                 {
                     int tileContentIndex = currentTile.ContentIndex;
-                    char correctValue = tilesKey[tileContentIndex];
+                    char tileValue = tilesKey[tileContentIndex];
 
-                    if (currentSolutionChar != correctValue)
+                    if (currentSolutionChar != tileValue)
                     {
                         if (highlightError)
                             HighlightError(currentTile);

@@ -80,10 +80,10 @@ namespace RenteTo
 			// A '.' clue gives a blank fixed tile so the border row keeps its layout.
 			if (outerBoardFixedValue != '.')
 			{
-				int missingIsland = ParseCharEsa(outerBoardFixedValue, 'F');
+				int clueValue = ParseCharEsa(outerBoardFixedValue, 'F');
 				boardTile.AddPossibleContent(
 					BoardTileContentType.TextFixed,
-					missingIsland.ToString(),
+					clueValue.ToString(),
 					brush: ContentBrush.Subtle,
 					shape: FillShape.Square);
 			}

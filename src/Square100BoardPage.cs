@@ -147,7 +147,7 @@ namespace RenteTo
             // we have to make finalValue, a 3 char string 
             // first or last char could be a space ' ' - which will be a pain to work with
             // so we'll use '•' instead of ' ' when necessary
-            char dotCharacter = initialSetup[tile.Index];
+            char centreCharacter = initialSetup[tile.Index];
 
             // A one-character answer is the fixed centre alone, e.g. "5" becomes "•5•".
             if (initialValue.Length == 1)
@@ -158,14 +158,14 @@ namespace RenteTo
                 // If the fixed character comes first, the added digit goes on the right: "57" with
                 // centre '5' becomes "•57". Otherwise the digit goes on the left: "35" with centre
                 // '5' becomes "35•".
-                if (intValues[1] != dotCharacter)
+                if (intValues[1] != centreCharacter)
                     finalValue = $"•{initialValue}";
                 else
                     finalValue = $"{initialValue}•";
             }
 
-            TileStatus initialStatus = tile.SetTextEditableValue(finalValue);
-            puzzleStatus.Add(initialStatus);
+            TileStatus finalStatus = tile.SetTextEditableValue(finalValue);
+            puzzleStatus.Add(finalStatus);
             tile.Blink();
         }
     }
